@@ -1,0 +1,68 @@
+using System.Management;
+
+namespace DetectWanInterface
+{
+    using LOGGER = WanancLogger;
+
+    /// <summary>
+    /// Hardware IDs: -1 marks a read error, 0 means no module, and known models run from 106
+    /// upward, with 100 as the catch-all for an unrecognised module.
+    /// </summary>
+    public enum WanHardwareId
+    {
+        WanHWReadError = -1,
+        WanHWNone = 0,
+        WanHWUnknown = 100,
+        WanHWQualcommQdl9202 = 106,
+        WanHWEricssonF3507G = 107,
+        WanHWQualcommQdl9205 = 108,
+        WanHWEricssonF3607GW = 109,
+        WanHWEricssonF3607GWVodafone = 110,
+        WanHWEricssonF5521GW = 111,
+        WanHWQualcommQdl9013 = 112,
+        WanHWEricssonH5321GW = 113,
+        WanHWQualcommMC7750 = 114,
+        WanHWQualcommMC7700 = 115,
+        WanHWEricssonN5321GW = 116,
+        WanHWQualcommQdl901F = 117,
+        WanHWIntelEM7345 = 118,
+    }
+
+    /// <summary>
+    /// Carrier values below 100 are not GSM groups; 100 begins the GSM range, and 201 and 301 start
+    /// further blocks. The numbers are not contiguous, so do not renumber them.
+    /// </summary>
+    public enum WanCarrierId
+    {
+        Unknown = 0,
+        Unsupported = 1,
+        Sprint = 2,
+        Telus = 4,
+        Dalradex = 5,
+        GsmUnknown = 100,
+        Singular = 101,
+        VodafoneAustralia = 102,
+        VodafoneGermany = 103,
+        VodafoneGreece = 104,
+        VodafoneFrance = 105,
+        VodafoneIreland = 106,
+        VodafoneItaly = 107,
+        VodafoneNetherland = 108,
+        VodafoneNewZealand = 109,
+        VodafonePortugal = 110,
+        VodafoneSpain = 111,
+        VodafoneSouthAfrica = 112,
+        VodafoneSweden = 113,
+        VodafoneUK = 114,
+        SmartToneHongKong = 115,
+        ElisaFinland = 116,
+        Swisscom = 201,
+        TelenorSweden = 202,
+        TelenorNorway = 203,
+        SonofonDenmark = 204,
+        KpnNetherland = 205,
+        EvritraMobileAccess = 208,
+        TMobile = 209,
+        Test = 301,
+    }
+}

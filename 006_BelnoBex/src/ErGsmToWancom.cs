@@ -1,0 +1,312 @@
+using System.Timers;
+using DetectWanInterface;
+
+namespace BelnoBex
+{
+	/// <summary>
+	/// Converts native ERICSSON types to Wancom types
+	/// </summary>
+	public class ErGsmToWancom
+	{
+		public ErGsmToWancom()
+		{
+		}
+
+		public F3507gAPI.ConnectionState ErWancomToGsm_ConnectState(DetectWanInterface.WC_ConnectionState nConnectState)
+		{
+			F3507gAPI.ConnectionState connectState;     
+			connectState = F3507gAPI.ConnectionState.Connected;
+			return connectState;
+		}
+
+		/// <summary>
+		/// Converts from GSM SIM status types to Wancom SIM status types
+		/// </summary>
+		/// <param name="mode">GSM SIM status</param>
+		/// <returns>Wancom SIM status</returns>
+		public DetectWanInterface.SimStatus ErGsmToWancom_SIMStatus(F3507gAPI.LockType lockType)
+		{
+			// Every path assigns a value, because the default branch also catches integers cast
+			// into LockType that have no named member.
+			DetectWanInterface.SimStatus simStatus = DetectWanInterface.SimStatus.Unknown;
+
+			// PH_NET_PIN and any unlisted lock type both give Unknown, so they cannot be told
+			// apart by the caller.
+			switch (lockType)
+			{
+				case F3507gAPI.LockType.SIM:             simStatus = SimStatus.SimNotInserted; break;
+				case F3507gAPI.LockType.Unknown:         simStatus = SimStatus.Unknown; break;
+				case F3507gAPI.LockType.PH_FSIM:         simStatus = SimStatus.PhoneToSimLocked; break;
+				case F3507gAPI.LockType.PH_NETSUB_PIN:   simStatus = SimStatus.PukRequired; break;
+				case F3507gAPI.LockType.READY:           simStatus = SimStatus.Ok; break;
+				case F3507gAPI.LockType.PH_NET_PIN:      simStatus = SimStatus.Unknown; break;
+
+				default:                                 simStatus = SimStatus.Unknown; break;
+			}
+
+			return simStatus;
+		}
+
+		/// <summary>
+		/// Converts from GSM Radio status types to Wancom radio status type
+		/// </summary>
+		/// <param name="mode">GSM radio status</param>
+		/// <returns>Wancom radio status</returns>
+		public DetectWanInterface.WanRadioStatus ErGsmToWancom_RadioState(bool bRadioOn)
+		{
+			WanRadioStatus radioStatus;
+            if (bRadioOn == true)
+				radioStatus = DetectWanInterface.WanRadioStatus.On;
+			else
+				radioStatus = DetectWanInterface.WanRadioStatus.Off;
+
+			return radioStatus;
+		}
+
+		/// <summary>
+		/// Converts from GSM registration status types to Wancom Roaming status
+		/// </summary>
+		/// <param name="nState">GSM registration status type</param>
+		/// <returns>Wancom Roaming status</returns>
+		public WC_RoamingState ErGsmToWancom_RegistrationMode(F3507gAPI.RegistrationType registrationType)
+		{
+			// Any registration type other than Home or Roam keeps HomeNetwork, so it is never
+			// reported as Roaming.
+			WC_RoamingState roamingState = WC_RoamingState.HomeNetwork;
+
+			switch (registrationType)
+			{
+				case F3507gAPI.RegistrationType.Home:		roamingState = WC_RoamingState.HomeNetwork; break;
+				case F3507gAPI.RegistrationType.Roam:		roamingState = WC_RoamingState.Roaming; break;
+			}
+
+			return roamingState;
+		}
+
+		/// <summary>
+		/// Gets Wancom connection status as string
+		/// </summary>
+		/// <param name="nConnectState">Wancom connection status as enumeration</param>
+		/// <returns>Wancom connection status as string</returns>
+		public string GetWancomConnectStateString(WC_ConnectionState nConnectState)
+		{
+			string stringConnectState;
+
+			// Each returned string equals the enum member name. Unlisted values give
+			// "WC_STATE_UNKNOWN", the same text as the real unknown state.
+			switch (nConnectState)
+			{
+				case WC_ConnectionState.WC_NOT_CONNECTED:		    stringConnectState = "WC_NOT_CONNECTED"; break;
+				case WC_ConnectionState.WC_CONNECTED:			    stringConnectState = "WC_CONNECTED"; break;
+				case WC_ConnectionState.WC_STATE_UNKNOWN:		    stringConnectState = "WC_STATE_UNKNOWN"; break;
+				case WC_ConnectionState.WC_CONNECTED_IDLE:			stringConnectState = "WC_CONNECTED_IDLE"; break;
+				case WC_ConnectionState.WC_CONNECTING:			    stringConnectState = "WC_CONNECTING"; break;
+				case WC_ConnectionState.WC_DISCONNECTING:			stringConnectState = "WC_DISCONNECTING"; break;
+				case WC_ConnectionState.WC_STATE_BUSY:			    stringConnectState = "WC_STATE_BUSY"; break;
+				case WC_ConnectionState.WC_READY:				    stringConnectState = "WC_READY"; break;
+				case WC_ConnectionState.WC_SCANNING:				stringConnectState = "WC_SCANNING"; break;
+				default:										    stringConnectState = "WC_STATE_UNKNOWN"; break;
+			}
+
+			return stringConnectState;
+		}
+
+		/// <summary>
+		/// Converts GSM ServiceType to Wancom coverage mode
+		/// </summary>
+		/// <param name="serviceType">Network service type</param>
+		/// <returns>Current coverage mode</returns>
+		public DetectWanInterface.WC_CoverageMode ErGsmToWancom_CoverageMode(F3507gAPI.ServiceType serviceType)
+		{
+			// There is no default branch. Unlisted service types keep this start value,
+			// WC_MODE_UNKNOWN, which gives the same result as an explicit default.
+			DetectWanInterface.WC_CoverageMode coverageMode = DetectWanInterface.WC_CoverageMode.WC_MODE_UNKNOWN;
+
+			switch (serviceType)
+			{
+				case F3507gAPI.ServiceType.Unknown:		coverageMode = DetectWanInterface.WC_CoverageMode.WC_MODE_UNKNOWN; break;
+				case F3507gAPI.ServiceType.Gsm:			coverageMode = DetectWanInterface.WC_CoverageMode.WC_MODE_GSM; break;
+				case F3507gAPI.ServiceType.GsmCompact:	coverageMode = DetectWanInterface.WC_CoverageMode.WC_MODE_GSM_COMPACT; break;
+				case F3507gAPI.ServiceType.Wcdma:			coverageMode = DetectWanInterface.WC_CoverageMode.WC_MODE_UMTS; break;
+				case F3507gAPI.ServiceType.Edge:			coverageMode = DetectWanInterface.WC_CoverageMode.WC_MODE_EDGE; break;
+				case F3507gAPI.ServiceType.Gprs:			coverageMode = DetectWanInterface.WC_CoverageMode.WC_MODE_GPRS; break;
+			}
+			return coverageMode;
+		}
+
+		/// <summary>
+		/// Converts GSM SIM error to Wancom SIM status
+		/// </summary>
+		/// <param name="iError">General GSM error</param>
+		/// <returns>Error converted from GSM to Wancom</returns>
+		public DetectWanInterface.SimStatus ErGsmToWancom_GeneralSIMError(int iError)
+		{
+			// The cast never throws. Codes without a named Errors member go to the default branch
+			// and give Unknown.
+			Errors e_InternalError = (Errors)iError;
+
+			SimStatus simStatus = SimStatus.Unknown;
+
+			switch (e_InternalError)
+			{
+				// NO_SIM_CARD_ACCESS gives Unknown here but WC_SIM_FAILURE in
+				// ErGsmToWancom_WancomError.
+				case Errors.NO_SIM_CARD_ACCESS:       simStatus = SimStatus.Unknown; break;
+				case Errors.SIM_ALREADY_UNLOCKED:     simStatus = SimStatus.Ok; break;
+				case Errors.NOT_VALID_PIN_CODE:       simStatus = SimStatus.PinRequired; break;
+				case Errors.SIM_NOT_INSERTED:         simStatus = SimStatus.SimNotInserted; break;
+				case Errors.SIM_PIN_REQUIRED:         simStatus = SimStatus.PinRequired; break;
+				case Errors.SIM_PUK_REQUIRED:         simStatus = SimStatus.PukRequired; break;
+				case Errors.SIM_FAILURE:              simStatus = SimStatus.SimFailure; break;
+
+				default:                              simStatus = SimStatus.Unknown; break;
+			}
+			return simStatus;
+		}
+
+
+		/// <summary>
+		/// Gets SIM lock/unlock specific Wancom error code and converts it to Wancom error code
+		/// </summary>
+		/// <param name="bSimLockEnabled">TRUE for SIM lock ON or FALSE for SIM lock OFF returned by API either by callback or explicit query</param>
+		/// <param name="bEnabledType">Flag to know if we try to find the SIM lock status or SIM lock disabled</param>
+		/// <returns>Wancom error code</returns>
+		public WCRETURN_CODE ErGsmToWancom_GetSimLock(bool bSimLockEnabled, bool bEnabledType)
+		{
+			WCRETURN_CODE wancomError;
+			// This start value is always overwritten, since both flags together cover all four
+			// combinations. The result is success only when the reported lock state matches the
+			// requested direction.
+			wancomError = DetectWanInterface.WCRETURN_CODE.WC_CANNOT_GET_CURRENT_SIMLOCK_STATE;
+
+			if(bEnabledType == true) //Meaning we requested query for locked state
+			{
+				if (bSimLockEnabled == true) //SIM lock enabled API returns 1
+				{
+					wancomError = DetectWanInterface.WCRETURN_CODE.WC_NO_ERROR;
+				}
+				else //SIM lock disabled API returns 0 or unknown
+				{
+					wancomError = DetectWanInterface.WCRETURN_CODE.WC_INCORRECT_PIN_CODE;
+				}
+
+			}
+			else //Meaning we requested query for unlocked state
+			{
+				if (bSimLockEnabled == true) //SIM lock enabled API returns 1
+				{
+					wancomError = DetectWanInterface.WCRETURN_CODE.WC_INCORRECT_PIN_CODE;
+				}
+				else //SIM lock disabled API returns 0 or unknown
+				{
+					wancomError = DetectWanInterface.WCRETURN_CODE.WC_NO_ERROR;
+				}
+			}
+
+
+			return wancomError;
+		}
+
+		/// <summary>
+		/// Converts GSM SIM API specific error to Wancom error
+		/// </summary>
+		/// <param name="lockType">Current state known by Wancom API</param>
+		/// <returns>Wancom error</returns>
+		public WCRETURN_CODE ErGsmToWancom_GeneralSIMWancomSpecificError(F3507gAPI.LockType lockType)
+		{
+			WCRETURN_CODE wancomError;
+			wancomError = DetectWanInterface.WCRETURN_CODE.WC_NO_ERROR;
+
+			// PH_NET_PIN has no case here and gets WC_CANNOT_GET_CURRENT_SIMLOCK_STATE from the
+			// default.
+			switch (lockType)
+			{
+				case F3507gAPI.LockType.READY:	        wancomError = DetectWanInterface.WCRETURN_CODE.WC_NO_ERROR; break; //Sim code is immediately available
+				case F3507gAPI.LockType.SIM:				wancomError = DetectWanInterface.WCRETURN_CODE.WC_NETWORK_LOCKED; break;
+				case F3507gAPI.LockType.Unknown:         wancomError = DetectWanInterface.WCRETURN_CODE.WC_CANNOT_GET_CURRENT_SIMLOCK_STATE; break; //The SIM wancomError is unknown or SIM locked globally
+				case F3507gAPI.LockType.PH_FSIM:		    wancomError = DetectWanInterface.WCRETURN_CODE.WC_SIM_LOCKED; break;
+				case F3507gAPI.LockType.PH_NETSUB_PIN:	wancomError = DetectWanInterface.WCRETURN_CODE.WC_SIM_PUK_LOCKED; break;
+				default:                                wancomError = DetectWanInterface.WCRETURN_CODE.WC_CANNOT_GET_CURRENT_SIMLOCK_STATE; break;
+			}
+
+			return wancomError;
+		}
+
+		/// <summary>
+		/// Converts GSM SIM API specific error to Wancom error
+		/// </summary>
+		/// <param name="iError"></param>
+		/// <returns>Error converted from GSM to Wancom</returns>
+		public WCRETURN_CODE ErGsmToWancom_WancomError(int iError)
+		{
+			// Codes without a case, including SIM_INCORRECT_PASSWORD in this mapping, give
+			// WC_CANNOT_GET_CURRENT_SIMLOCK_STATE rather than a PIN error.
+			Errors e_InternalError = (Errors)iError;
+			WCRETURN_CODE wancomError = DetectWanInterface.WCRETURN_CODE.WC_NO_ERROR;
+
+			switch (e_InternalError)
+			{
+				// NO_ERRORS and the three "already" codes are the only paths to success. The
+				// "already" codes count because the SIM is already in the wanted state.
+				case Errors.NO_ERRORS:							    wancomError = DetectWanInterface.WCRETURN_CODE.WC_NO_ERROR; break;
+				case Errors.UNKNOWN:							    wancomError = DetectWanInterface.WCRETURN_CODE.WC_INVALID_PARAMETERS; break;
+				case Errors.TIMEOUT:							    wancomError = DetectWanInterface.WCRETURN_CODE.WC_COMMAND_TIMED_OUT; break;
+				case Errors.API_NOT_READY_FOR_OPERATION:	        wancomError = DetectWanInterface.WCRETURN_CODE.WC_API_NOT_READY_FOR_OPERATION; break;
+				case Errors.NO_DEVICE:						        wancomError = DetectWanInterface.WCRETURN_CODE.WC_UNKNOWN_HANDLE; break;
+				case Errors.NO_SIM_CARD_ACCESS:				        wancomError = DetectWanInterface.WCRETURN_CODE.WC_SIM_FAILURE; break;
+				case Errors.SIM_ALREADY_UNLOCKED:			        wancomError = DetectWanInterface.WCRETURN_CODE.WC_NO_ERROR; break; //Sim code is immediately available
+				case Errors.NOT_VALID_PIN_CODE:				        wancomError = DetectWanInterface.WCRETURN_CODE.WC_INCORRECT_PIN_CODE; break;
+				case Errors.SIM_NOT_INSERTED:				        wancomError = DetectWanInterface.WCRETURN_CODE.WC_SIM_NOT_PRESENT; break;
+				case Errors.SIM_PIN_REQUIRED:				        wancomError = DetectWanInterface.WCRETURN_CODE.WC_SIM_LOCKED; break;
+				case Errors.SIM_PUK_REQUIRED:				        wancomError = DetectWanInterface.WCRETURN_CODE.WC_SIM_PUK_LOCKED; break;
+				case Errors.SIM_FAILURE:					        wancomError = DetectWanInterface.WCRETURN_CODE.WC_SIM_FAILURE; break;
+				case Errors.SIM_LOCKED:						        wancomError = DetectWanInterface.WCRETURN_CODE.WC_SIM_LOCKED; break;
+				case Errors.SIM_LOCK_ALREADY_ENABLED:		        wancomError = DetectWanInterface.WCRETURN_CODE.WC_NO_ERROR; break; //Sim code is immediately available and sim lock already enabled
+				case Errors.SIM_LOCK_ALREADY_DISABLED:		        wancomError = DetectWanInterface.WCRETURN_CODE.WC_NO_ERROR; break; //Sim code is immediately available and sim lock already disabled
+				default:                                            wancomError = DetectWanInterface.WCRETURN_CODE.WC_CANNOT_GET_CURRENT_SIMLOCK_STATE; break;
+			}
+			return wancomError;
+		}
+
+		/// <summary>
+		/// Converts ConnectionState to Wancom WC_ConnectionState
+		/// </summary>
+		/// <param name="stateFlags">Connection state returned by the API</param>
+		/// <returns>Converted connection state</returns>
+		public DetectWanInterface.WC_ConnectionState ErGsmToWancom_ConnectState(F3507gAPI.ConnectionState state)
+		{
+			WC_ConnectionState wc_connectState = WC_ConnectionState.WC_STATE_UNKNOWN;
+
+			// The connect phases collapse into WC_CONNECTING. Suspended, Connecting and any
+			// unlisted value keep WC_STATE_UNKNOWN.
+			switch (state)
+			{
+				case F3507gAPI.ConnectionState.Disconnecting:   wc_connectState = WC_ConnectionState.WC_DISCONNECTING; break;
+				case F3507gAPI.ConnectionState.Disconnected:    wc_connectState = WC_ConnectionState.WC_NOT_CONNECTED; break;
+				case F3507gAPI.ConnectionState.Connected:       wc_connectState = WC_ConnectionState.WC_CONNECTED; break;
+				case F3507gAPI.ConnectionState.ConnectAttach:   wc_connectState = WC_ConnectionState.WC_CONNECTING; break;
+				case F3507gAPI.ConnectionState.ConnectAuth:     wc_connectState = WC_ConnectionState.WC_CONNECTING; break;
+				case F3507gAPI.ConnectionState.ConnectIp:       wc_connectState = WC_ConnectionState.WC_CONNECTING; break;
+				case F3507gAPI.ConnectionState.Connect:         wc_connectState = WC_ConnectionState.WC_CONNECTING; break;
+				case F3507gAPI.ConnectionState.Suspended:       wc_connectState = WC_ConnectionState.WC_STATE_UNKNOWN; break;
+				case F3507gAPI.ConnectionState.Connecting:      wc_connectState = WC_ConnectionState.WC_STATE_UNKNOWN; break;
+				case F3507gAPI.ConnectionState.Disconnect:      wc_connectState = WC_ConnectionState.WC_CONNECTING; break;
+
+			}
+
+			return wc_connectState;
+		}
+
+		/// <summary>
+		/// Converts GSM error to Wancom error during initializartion
+		/// </summary>
+		/// <param name="iError">General GSM error</param>
+		/// <returns>Converted GSM to Wancom error SIM error</returns>
+		public int ErGsmToWancom_InitializeError(int iError)
+		{
+			int iWancomError = 0;
+
+			return iWancomError;
+		}
+	}
+}
