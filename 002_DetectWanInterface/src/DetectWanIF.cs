@@ -385,7 +385,7 @@ namespace DetectWanInterface
         WanHardwareId m_HWID;
 
         IWWANDotNet m_IWWANDotNetInf;
-        ErGsmif m_Ericsson;        
+        ErGsmif2 m_Ericsson;        
         ErGsmif2 m_Ericsson2;
 
         bool m_bIsDotNetInterface = false;
@@ -493,7 +493,7 @@ namespace DetectWanInterface
         /// <param name="strAppName">The app name, will be something like "falcon". No extension is needed.
         /// </param>
         /// <returns>A return value.</returns>
-        public DetectWanIntUtils.WanReturnCode DWIFRequestControlFromAC(string strAppName)
+        public DetectWanInterface.WanReturnCode DWIFRequestControlFromAC(string strAppName)
         {
             try
             {
@@ -503,7 +503,7 @@ namespace DetectWanInterface
             {
                 _LogError(e);
             }
-            return DetectWanIntUtils.WanReturnCode.WAN_RC_SUCCESS;
+            return DetectWanInterface.WanReturnCode.WAN_RC_SUCCESS;
         }
 
         /// <summary>
@@ -527,7 +527,7 @@ namespace DetectWanInterface
         /// <param name="strAppName">The app name, will be something like "falcon". No extension is needed.
         /// </param>
         /// <returns>WCRETURN_CODE.OPERATION_SUCCESSFUL</returns>
-        public DetectWanIntUtils.WCRETURN_CODE DWIFReturnControlToAC(string strAppName)
+        public DetectWanInterface.WCRETURN_CODE DWIFReturnControlToAC(string strAppName)
         {
             // Always returns success; any exception is swallowed without logging.
             try
@@ -537,7 +537,7 @@ namespace DetectWanInterface
             catch (System.Exception)
             {
             }
-            return DetectWanIntUtils.WCRETURN_CODE.OPERATION_SUCCESSFUL;
+            return DetectWanInterface.WCRETURN_CODE.OPERATION_SUCCESSFUL;
         }
 
         /// <summary>
@@ -596,12 +596,12 @@ namespace DetectWanInterface
         /// </summary>
         /// <param name="bIsResume">Whether or not this is a resume. 1 = resume.</param>
         /// <returns>A return value.</returns>
-        public DetectWanIntUtils.WanReturnCode DWIFWcInitialize(bool _bIsResume)
+        public DetectWanInterface.WanReturnCode DWIFWcInitialize(bool _bIsResume)
         {
             string Title = "DWIFWcInitialize: ";
 
             Wantracelog.LogEntry(Title + "Entered");
-            WanReturnCode ret = DetectWanIntUtils.WanReturnCode.WAN_RC_SUCCESS;
+            WanReturnCode ret = DetectWanInterface.WanReturnCode.WAN_RC_SUCCESS;
             try
             {
                 // The DLL path in the else branch is taken only when InitializeAPI did not select
@@ -639,7 +639,7 @@ namespace DetectWanInterface
                     }
                     else if (m_HWID == WanHardwareId.ERICSSON_F3507G_WWAN && m_Ericsson==null)
                     {
-                        m_Ericsson = new ErGsmif();
+                        m_Ericsson = new ErGsmif2();
                         m_Ericsson.SubscribeToBelnoBexEvent(m_eventHandler);
                         m_IWWANDotNetInf = m_Ericsson;
                         System.Threading.Thread.Sleep(1000);
@@ -675,9 +675,9 @@ namespace DetectWanInterface
         /// </summary>
         /// <param name="iReuseWanCardResource">iReuseWanCardResource == 0 is a REQUEST TO RELEASE</param>
         /// <returns>A return value.</returns>
-        public DetectWanIntUtils.WanReturnCode DWIFWcRelease(int iFlag, int iReuseWanCardResource)
+        public DetectWanInterface.WanReturnCode DWIFWcRelease(int iFlag, int iReuseWanCardResource)
         {
-            WanReturnCode ret = DetectWanIntUtils.WanReturnCode.WAN_RC_SUCCESS;
+            WanReturnCode ret = DetectWanInterface.WanReturnCode.WAN_RC_SUCCESS;
             try
             {
                 if (m_bIsDotNetInterface)
@@ -708,9 +708,9 @@ namespace DetectWanInterface
         /// Indicates whether or not the card is communicating.
         /// </summary>
         /// <returns>A return value.</returns>
-        public DetectWanIntUtils.WanReturnCode DWIFWcIsReady()
+        public DetectWanInterface.WanReturnCode DWIFWcIsReady()
         {
-            WanReturnCode ret = DetectWanIntUtils.WanReturnCode.WAN_RC_SUCCESS;
+            WanReturnCode ret = DetectWanInterface.WanReturnCode.WAN_RC_SUCCESS;
             try
             {
                 if (m_bIsDotNetInterface )
@@ -734,7 +734,7 @@ namespace DetectWanInterface
         /// </summary>
         /// <param name="nIsGSM">When you use WCRETURN_CODE read true 1 when set false 0</param>
         /// <returns>A return value.</returns>
-        public DetectWanIntUtils.WCRETURN_CODE DWIFWcIsGSM(out int nIsGSM)
+        public DetectWanInterface.WCRETURN_CODE DWIFWcIsGSM(out int nIsGSM)
         {
             WCRETURN_CODE ret = WCRETURN_CODE.OPERATION_SUCCESSFUL;
             nIsGSM = NOT_DETECTED;
@@ -761,7 +761,7 @@ namespace DetectWanInterface
         /// </summary>
         /// <param name="connectionSettings">The connection settings.</param>
         /// <returns>A return value.</returns>
-        public DetectWanIntUtils.WCRETURN_CODE DWIFWcConnect(WC_CONNECTION_SETTING connectionSettings)
+        public DetectWanInterface.WCRETURN_CODE DWIFWcConnect(WC_CONNECTION_SETTING connectionSettings)
         {
 			string Title = "DWIFWcConnect: ";
             Wantracelog.LogEntry(Title + "Entered");
@@ -790,7 +790,7 @@ namespace DetectWanInterface
         /// Disconnects from the network.
         /// </summary>
         /// <returns>A return value.</returns>
-        public DetectWanIntUtils.WCRETURN_CODE DWIFWcDisconnect()
+        public DetectWanInterface.WCRETURN_CODE DWIFWcDisconnect()
         {
             WCRETURN_CODE ret = WCRETURN_CODE.OPERATION_SUCCESSFUL;
             try
@@ -816,7 +816,7 @@ namespace DetectWanInterface
         /// </summary>
         /// <param name="nConnectState">The connection state.</param>
         /// <returns>A return value.</returns>
-        public DetectWanIntUtils.WCRETURN_CODE DWIFWcGetConnectState(out WC_ConnectionState nConnectState)
+        public DetectWanInterface.WCRETURN_CODE DWIFWcGetConnectState(out WC_ConnectionState nConnectState)
         {
             WCRETURN_CODE ret = WCRETURN_CODE.OPERATION_SUCCESSFUL;
             nConnectState = WC_ConnectionState.WIRELESS_WAN_CONNECTION_STATE_UNKNOWN;
@@ -828,7 +828,7 @@ namespace DetectWanInterface
         /// </summary>
         /// <param name="wcStatus">The connection status.</param>
         /// <returns>A return value.</returns>
-        public DetectWanIntUtils.WCRETURN_CODE DWIFWcGetConnectionStatus(
+        public DetectWanInterface.WCRETURN_CODE DWIFWcGetConnectionStatus(
                                         out WC_CONNECTION_STATUS wcStatus)
         {
             WCRETURN_CODE ret = WCRETURN_CODE.OPERATION_SUCCESSFUL;
@@ -857,9 +857,9 @@ namespace DetectWanInterface
         /// </summary>
         /// <param name="nRadioState">The radio state.</param>
         /// <returns>A return value.</returns>
-        public DetectWanIntUtils.WanReturnCode DWIFWcGetRadioState(out WanRadioStatus nRadioState)
+        public DetectWanInterface.WanReturnCode DWIFWcGetRadioState(out WanRadioStatus nRadioState)
         {
-            WanReturnCode ret = DetectWanIntUtils.WanReturnCode.WAN_RC_SUCCESS;
+            WanReturnCode ret = DetectWanInterface.WanReturnCode.WAN_RC_SUCCESS;
             nRadioState = WanRadioStatus.WAN_RADIO_STATE_UNKNOWN;
             try
             {
@@ -884,9 +884,9 @@ namespace DetectWanInterface
         /// </summary>
         /// <param name="nRadioState">The radio state.</param>
         /// <returns>A return value.</returns>
-        public DetectWanIntUtils.WanReturnCode DWIFWcSetRadioState(WanRadioStatus nRadioState)
+        public DetectWanInterface.WanReturnCode DWIFWcSetRadioState(WanRadioStatus nRadioState)
         {
-            WanReturnCode ret = DetectWanIntUtils.WanReturnCode.WAN_RC_SUCCESS;
+            WanReturnCode ret = DetectWanInterface.WanReturnCode.WAN_RC_SUCCESS;
             try
             {
                 if (m_bIsDotNetInterface)
@@ -909,10 +909,10 @@ namespace DetectWanInterface
         /// Gets the properties of selected NIC.
         /// </summary>
         /// <param name="wcProperty">The card properties.</param>
-        public DetectWanIntUtils.WanReturnCode DWIFWcGetWanProperties(
+        public DetectWanInterface.WanReturnCode DWIFWcGetWanProperties(
                                                 out WC_CARD_INFO wcProperty)
         {
-            WanReturnCode ret = DetectWanIntUtils.WanReturnCode.WAN_RC_SUCCESS;
+            WanReturnCode ret = DetectWanInterface.WanReturnCode.WAN_RC_SUCCESS;
             wcProperty = new WC_CARD_INFO();
             try
             {
@@ -944,10 +944,10 @@ namespace DetectWanInterface
         /// </summary>
         /// <param name="nActivationState">The activation state.</param>
         /// <returns>A return value.</returns>
-        public DetectWanIntUtils.WanReturnCode DWIFWcGetActivationState(out WC_ActivationState nActivationState)
+        public DetectWanInterface.WanReturnCode DWIFWcGetActivationState(out WC_ActivationState nActivationState)
         {
             Wantracelog.LogEntry("DWIFWcGetActivationState Entered");
-            WanReturnCode ret = DetectWanIntUtils.WanReturnCode.WAN_RC_SUCCESS;
+            WanReturnCode ret = DetectWanInterface.WanReturnCode.WAN_RC_SUCCESS;
             nActivationState = WC_ActivationState.WC_ACTIVATION_STATE_NOT_ACTIVATED;
             try
             {
@@ -971,7 +971,7 @@ namespace DetectWanInterface
         /// <summary>
         /// Gets the CDMA carrier ID of the selected NIC.
         /// </summary>
-        public DetectWanIntUtils.WCRETURN_CODE DWIFWcGetCDMACarrierID(out CARRIER_ID carrierid)
+        public DetectWanInterface.WCRETURN_CODE DWIFWcGetCDMACarrierID(out CARRIER_ID carrierid)
         {
             Wantracelog.LogEntry("DWIFWcGetCDMACarrierID Entered");
             WCRETURN_CODE ret = WCRETURN_CODE.OPERATION_SUCCESSFUL;
@@ -1004,10 +1004,10 @@ namespace DetectWanInterface
         /// </summary>
         /// <param name="hwid">The hardware Id.</param>
         /// <returns>A return value.</returns>
-        public DetectWanIntUtils.WanReturnCode DWIFWcGetHwID(out WanHardwareId hwid)
+        public DetectWanInterface.WanReturnCode DWIFWcGetHwID(out WanHardwareId hwid)
         {
-            WanReturnCode ret = DetectWanIntUtils.WanReturnCode.WAN_RC_SUCCESS;
-            hwid = DetectWanIntUtils.WanHardwareId.HW_UNKNOWN;
+            WanReturnCode ret = DetectWanInterface.WanReturnCode.WAN_RC_SUCCESS;
+            hwid = DetectWanInterface.WanHardwareId.HW_UNKNOWN;
             try
             {
                 ret = (WanReturnCode)WcGetHwID(out hwid);
@@ -1023,9 +1023,9 @@ namespace DetectWanInterface
         /// OS version.
         /// </summary>
         /// <returns>A value.</returns>
-        public DetectWanIntUtils.WCRETURN_CODE DWIFWcGetOSVersion(out WIN_VERSION osversion)
+        public DetectWanInterface.WCRETURN_CODE DWIFWcGetOSVersion(out WIN_VERSION osversion)
         {
-            WCRETURN_CODE ret = DetectWanIntUtils.WCRETURN_CODE.OPERATION_SUCCESSFUL;
+            WCRETURN_CODE ret = DetectWanInterface.WCRETURN_CODE.OPERATION_SUCCESSFUL;
             osversion = WIN_VERSION.WIN_UNKNOWN;
             try
             {
@@ -1043,9 +1043,9 @@ namespace DetectWanInterface
         /// </summary>
         /// <param name="nMccMnc">The MCCMNC.</param>
         /// <returns>A return value.</returns>
-        public DetectWanIntUtils.WanReturnCode DWIFWcGetSIMInfo(out int nMccMnc)
+        public DetectWanInterface.WanReturnCode DWIFWcGetSIMInfo(out int nMccMnc)
         {
-            WanReturnCode ret = DetectWanIntUtils.WanReturnCode.WAN_RC_SUCCESS;
+            WanReturnCode ret = DetectWanInterface.WanReturnCode.WAN_RC_SUCCESS;
             nMccMnc = NOT_DETECTED;
             try
             {
@@ -1070,9 +1070,9 @@ namespace DetectWanInterface
         /// requires every out value to be set before return. This method never takes the DLL path,
         /// so it needs the managed object to exist.
         /// </summary>
-        public DetectWanIntUtils.WanReturnCode DWIFWcGetCarrierNameFromSIMCard(out string strCarrieName)
+        public DetectWanInterface.WanReturnCode DWIFWcGetCarrierNameFromSIMCard(out string strCarrieName)
         {
-            WanReturnCode ret = DetectWanIntUtils.WanReturnCode.WAN_RC_SUCCESS;
+            WanReturnCode ret = DetectWanInterface.WanReturnCode.WAN_RC_SUCCESS;
             try
             {
                 ret = (WanReturnCode)m_IWWANDotNetInf.GetCarrierNameFromSIMcard(out strCarrieName);
@@ -1094,11 +1094,11 @@ namespace DetectWanInterface
         /// <param name="iEnableSimPin">Is SIM Pin enabled</param>
         /// <param name="nRetryCount">SIM PIN retry count.</param>
         /// <returns>A return value.</returns>
-        public DetectWanIntUtils.WanReturnCode DWIFWcGetSIMStatus(out SimStatus nSIMState,
+        public DetectWanInterface.WanReturnCode DWIFWcGetSIMStatus(out SimStatus nSIMState,
                                                          out int iEnableSimPin,
                                                          out int nRetryCount)
         {
-            WanReturnCode ret = DetectWanIntUtils.WanReturnCode.WAN_RC_SUCCESS;
+            WanReturnCode ret = DetectWanInterface.WanReturnCode.WAN_RC_SUCCESS;
             nSIMState = SimStatus.WC_SIM_STATUS_UNKNOWN;
             iEnableSimPin = NOT_DETECTED;
             nRetryCount = NOT_DETECTED;
@@ -1130,10 +1130,10 @@ namespace DetectWanInterface
         /// </summary>
         /// <param name="vendorid">The vendor id.</param>
         /// <returns>A return value.</returns>
-        public DetectWanIntUtils.WCRETURN_CODE DWIFWcGetVendorID(out VENDOR_ID vendorid)
+        public DetectWanInterface.WCRETURN_CODE DWIFWcGetVendorID(out VENDOR_ID vendorid)
         {
-            WCRETURN_CODE ret = DetectWanIntUtils.WCRETURN_CODE.OPERATION_SUCCESSFUL;
-            vendorid = DetectWanIntUtils.VENDOR_ID.VID_GENERIC;
+            WCRETURN_CODE ret = DetectWanInterface.WCRETURN_CODE.OPERATION_SUCCESSFUL;
+            vendorid = DetectWanInterface.VENDOR_ID.VID_GENERIC;
             try
             {
                 ret = (WCRETURN_CODE)WcGetVendorID(out vendorid);
@@ -1151,9 +1151,9 @@ namespace DetectWanInterface
         /// <param name="strPUK">The unblock PIN or SIM block code.</param>
         /// <param name="strPIN">The new SIM PIN.</param>
         /// <returns>A value.</returns>
-        public DetectWanIntUtils.WanReturnCode DWIFWcUnBlockSim(string strPUK, string strPIN)
+        public DetectWanInterface.WanReturnCode DWIFWcUnBlockSim(string strPUK, string strPIN)
         {
-            WanReturnCode ret = DetectWanIntUtils.WanReturnCode.WAN_RC_SUCCESS;
+            WanReturnCode ret = DetectWanInterface.WanReturnCode.WAN_RC_SUCCESS;
             SimStatus eSImStatus = SimStatus.WC_SIM_STATUS_UNKNOWN;
             int iSimRetriesLeft = NOT_DETECTED;
             int iEnablePin = NOT_DETECTED;
@@ -1217,9 +1217,9 @@ namespace DetectWanInterface
         /// </summary>
         /// <param name="strPin">The SIM PIN.</param>
         /// <returns>A return value.</returns>
-        public DetectWanIntUtils.WanReturnCode DWIFWcVerifySim(string strPin)
+        public DetectWanInterface.WanReturnCode DWIFWcVerifySim(string strPin)
         {
-            WanReturnCode ret = DetectWanIntUtils.WanReturnCode.WAN_RC_SUCCESS;
+            WanReturnCode ret = DetectWanInterface.WanReturnCode.WAN_RC_SUCCESS;
             try
             {
                 if (m_bIsDotNetInterface)
@@ -1244,9 +1244,9 @@ namespace DetectWanInterface
         /// <param name="szSimPin">The SIM PIN.</param>
         /// <param name="szSimPin2">The new SIM PIN.</param>
         /// <returns>A return value.</returns>
-        public DetectWanIntUtils.WanReturnCode DWIFWcChangeSimPin(string szSimPin, string szSimPin2)
+        public DetectWanInterface.WanReturnCode DWIFWcChangeSimPin(string szSimPin, string szSimPin2)
         {
-            WanReturnCode ret = DetectWanIntUtils.WanReturnCode.WAN_RC_SUCCESS;
+            WanReturnCode ret = DetectWanInterface.WanReturnCode.WAN_RC_SUCCESS;
             try
             {
                 if (m_bIsDotNetInterface)
@@ -1270,9 +1270,9 @@ namespace DetectWanInterface
         /// </summary>
         /// <param name="szSimPin">The SIM PIN.</param>
         /// <returns>A return value.</returns>
-        public DetectWanIntUtils.WanReturnCode DWIFWcDisableSimPin(string szSimPin)
+        public DetectWanInterface.WanReturnCode DWIFWcDisableSimPin(string szSimPin)
         {
-            WanReturnCode ret = DetectWanIntUtils.WanReturnCode.WAN_RC_SUCCESS;
+            WanReturnCode ret = DetectWanInterface.WanReturnCode.WAN_RC_SUCCESS;
             try
             {
                 if (m_bIsDotNetInterface)
@@ -1296,9 +1296,9 @@ namespace DetectWanInterface
         /// </summary>
         /// <param name="szSimPin">The SIM PIN.</param>
         /// <returns>A return value.</returns>
-        public DetectWanIntUtils.WanReturnCode DWIFWcEnableSimPin(string szSimPin)
+        public DetectWanInterface.WanReturnCode DWIFWcEnableSimPin(string szSimPin)
         {
-            WanReturnCode ret = DetectWanIntUtils.WanReturnCode.WAN_RC_SUCCESS;
+            WanReturnCode ret = DetectWanInterface.WanReturnCode.WAN_RC_SUCCESS;
             try
             {
                 if (m_bIsDotNetInterface)
@@ -1320,9 +1320,9 @@ namespace DetectWanInterface
         /// <summary>
         /// Sets the mode to manual or automatic on the selected NIC.
         /// </summary>
-        public DetectWanIntUtils.WanReturnCode DWIFWcSetNICMode(int nNicMode)
+        public DetectWanInterface.WanReturnCode DWIFWcSetNICMode(int nNicMode)
         {
-            WanReturnCode ret = DetectWanIntUtils.WanReturnCode.WAN_RC_SUCCESS;
+            WanReturnCode ret = DetectWanInterface.WanReturnCode.WAN_RC_SUCCESS;
             try
             {
                 // The managed path has no NIC mode call, so success is reported and nNicMode is
@@ -1347,9 +1347,9 @@ namespace DetectWanInterface
         /// Updates the network parameters on the selected NIC.
         /// </summary>
         /// <returns>A return value.</returns>
-        public DetectWanIntUtils.WanReturnCode DWIFWcUpdateNetworkParams()
+        public DetectWanInterface.WanReturnCode DWIFWcUpdateNetworkParams()
         {
-            WanReturnCode ret = DetectWanIntUtils.WanReturnCode.WAN_RC_SUCCESS;
+            WanReturnCode ret = DetectWanInterface.WanReturnCode.WAN_RC_SUCCESS;
             try
             {
                 // The managed path has no equivalent, so success is reported without doing
@@ -1376,9 +1376,9 @@ namespace DetectWanInterface
         /// <param name="nMccMnc">The MCCMNC.</param>
         /// <param name="fwType">The firmware carrier type number.</param>
         /// <returns>A return value.</returns>
-        public DetectWanIntUtils.WCRETURN_CODE DWIFWcGetCarrierSIMInfo(out int nMccMnc, out int fwType)
+        public DetectWanInterface.WCRETURN_CODE DWIFWcGetCarrierSIMInfo(out int nMccMnc, out int fwType)
         {
-            WCRETURN_CODE ret = DetectWanIntUtils.WCRETURN_CODE.OPERATION_SUCCESSFUL;
+            WCRETURN_CODE ret = DetectWanInterface.WCRETURN_CODE.OPERATION_SUCCESSFUL;
             nMccMnc = NOT_DETECTED;
             fwType = NOT_DETECTED;
             try
@@ -1397,9 +1397,9 @@ namespace DetectWanInterface
         /// </summary>
         /// <param name="nMode">Currently only 1 is supported, but this may pave the way to NIC updates in the future</param>
         /// <returns>A return value.</returns>
-        public DetectWanIntUtils.WanReturnCode DWIFWcUpdateFW(int fwType)
+        public DetectWanInterface.WanReturnCode DWIFWcUpdateFW(int fwType)
         {
-            WanReturnCode ret = DetectWanIntUtils.WanReturnCode.WAN_RC_SUCCESS;
+            WanReturnCode ret = DetectWanInterface.WanReturnCode.WAN_RC_SUCCESS;
             try
             {
                 ret = (WanReturnCode)WcUpdateFW(fwType);
@@ -1417,9 +1417,9 @@ namespace DetectWanInterface
         /// Provisions the WAN card using the AT commands on CDMA technology devices
         /// </summary>
         /// <returns>A return value</returns>
-        public DetectWanIntUtils.WanReturnCode DWIFWcProvisionWanCard(out int pProvisionError)
+        public DetectWanInterface.WanReturnCode DWIFWcProvisionWanCard(out int pProvisionError)
         {
-            WanReturnCode ret = DetectWanIntUtils.WanReturnCode.WAN_RC_SUCCESS;
+            WanReturnCode ret = DetectWanInterface.WanReturnCode.WAN_RC_SUCCESS;
             pProvisionError = 0;
             try
             {
@@ -1435,9 +1435,9 @@ namespace DetectWanInterface
         /// <summary>
         /// Retrives the CDMA prov session state and prov failure reason
         /// </summary>
-        public DetectWanIntUtils.WanReturnCode DWIFWcGetProvisioningStatus(out int pSessionState, out int pFailureReason)
+        public DetectWanInterface.WanReturnCode DWIFWcGetProvisioningStatus(out int pSessionState, out int pFailureReason)
         {
-            WanReturnCode ret = DetectWanIntUtils.WanReturnCode.WAN_RC_SUCCESS;
+            WanReturnCode ret = DetectWanInterface.WanReturnCode.WAN_RC_SUCCESS;
             pSessionState = 0;
             pFailureReason = 0;
             try
@@ -1456,11 +1456,11 @@ namespace DetectWanInterface
         /// multiple hosts to minimize false positive / negative results.
         /// </summary>
         /// <returns>WAN_RC_SUCCESS if Internet is available, ERROR_CODE otherwise.</returns>
-        public DetectWanIntUtils.WanReturnCode DWIFWcIsInternetAvailable()
+        public DetectWanInterface.WanReturnCode DWIFWcIsInternetAvailable()
         {
             // ret starts as success. If every lookup returns an empty address list without
             // throwing, success is still returned.
-            WanReturnCode ret = DetectWanIntUtils.WanReturnCode.WAN_RC_SUCCESS;
+            WanReturnCode ret = DetectWanInterface.WanReturnCode.WAN_RC_SUCCESS;
         
             string[] hostNames = new string[]
                                  { 
@@ -1531,7 +1531,7 @@ namespace DetectWanInterface
 
             RegisterEventNotificationCallback(lpfn);
 
-            WCRETURN_CODE ret = DetectWanIntUtils.WCRETURN_CODE.OPERATION_SUCCESSFUL;
+            WCRETURN_CODE ret = DetectWanInterface.WCRETURN_CODE.OPERATION_SUCCESSFUL;
 
             return ret;
         }
@@ -1545,7 +1545,7 @@ namespace DetectWanInterface
 
             UnregisterEventNotificationCallback();
 
-            WCRETURN_CODE ret = DetectWanIntUtils.WCRETURN_CODE.OPERATION_SUCCESSFUL;
+            WCRETURN_CODE ret = DetectWanInterface.WCRETURN_CODE.OPERATION_SUCCESSFUL;
 
             return ret;
         }
@@ -1554,9 +1554,9 @@ namespace DetectWanInterface
         /// Initialize Wimax card
         /// </summary>
         /// <returns>Returns the error code</returns>
-        public DetectWanIntUtils.WanReturnCode DWIFWcWiMaxInitialize()
+        public DetectWanInterface.WanReturnCode DWIFWcWiMaxInitialize()
         {
-            WanReturnCode ret = DetectWanIntUtils.WanReturnCode.WAN_RC_SUCCESS;
+            WanReturnCode ret = DetectWanInterface.WanReturnCode.WAN_RC_SUCCESS;
             try
             {
                 ret = (WanReturnCode)WcWiMaxInitialize();
@@ -1571,9 +1571,9 @@ namespace DetectWanInterface
         /// <summary>
         /// Wimax Release.
         /// </summary>
-        public DetectWanIntUtils.WCRETURN_CODE DWIFWcWiMaxRelease(int iFlag)
+        public DetectWanInterface.WCRETURN_CODE DWIFWcWiMaxRelease(int iFlag)
         {
-            WCRETURN_CODE ret = DetectWanIntUtils.WCRETURN_CODE.OPERATION_SUCCESSFUL;
+            WCRETURN_CODE ret = DetectWanInterface.WCRETURN_CODE.OPERATION_SUCCESSFUL;
             try
             {
                 ret = (WCRETURN_CODE)WcWiMaxRelease(iFlag);
@@ -1589,9 +1589,9 @@ namespace DetectWanInterface
         /// Checks if the WIMAX card is ready.
         /// </summary>
         /// <returns>A return value.</returns>
-        public DetectWanIntUtils.WanReturnCode DWIFWcWiMaxIsReady()
+        public DetectWanInterface.WanReturnCode DWIFWcWiMaxIsReady()
         {
-            WanReturnCode ret = DetectWanIntUtils.WanReturnCode.WAN_RC_SUCCESS;
+            WanReturnCode ret = DetectWanInterface.WanReturnCode.WAN_RC_SUCCESS;
             try
             {
                 ret = (WanReturnCode)WcWiMaxIsReady();
@@ -1609,9 +1609,9 @@ namespace DetectWanInterface
         /// </summary>
         /// <param name="nIsWiMaxPresent">set 1 if present 0 if not</param>
         /// <returns>Returns success/failure</returns>
-        public DetectWanIntUtils.WanReturnCode DWIFWcWiMaxIsWiMaxPresent(out int nIsWiMaxPresent)
+        public DetectWanInterface.WanReturnCode DWIFWcWiMaxIsWiMaxPresent(out int nIsWiMaxPresent)
         {
-            WanReturnCode ret = DetectWanIntUtils.WanReturnCode.WAN_RC_SUCCESS;
+            WanReturnCode ret = DetectWanInterface.WanReturnCode.WAN_RC_SUCCESS;
             nIsWiMaxPresent = NOT_DETECTED;
 
             return ret;
@@ -1621,9 +1621,9 @@ namespace DetectWanInterface
         /// Connects the selected card to the network.
         /// </summary>
         /// <returns>Returns the WCRETURN code</returns>
-        public DetectWanIntUtils.WCRETURN_CODE DWIFWcWiMaxConnect(WC_CONNECTION_SETTING connectionSettings)
+        public DetectWanInterface.WCRETURN_CODE DWIFWcWiMaxConnect(WC_CONNECTION_SETTING connectionSettings)
         {
-            WCRETURN_CODE ret = DetectWanIntUtils.WCRETURN_CODE.OPERATION_SUCCESSFUL;
+            WCRETURN_CODE ret = DetectWanInterface.WCRETURN_CODE.OPERATION_SUCCESSFUL;
             try
             {
                 ret = (WCRETURN_CODE)WcWiMaxConnect(ref connectionSettings);
@@ -1639,9 +1639,9 @@ namespace DetectWanInterface
         /// Disconnects the selected card from the network.
         /// </summary>
         /// <returns>Returns the WCRETURN code</returns>
-        public DetectWanIntUtils.WCRETURN_CODE DWIFWcWiMaxDisconnect()
+        public DetectWanInterface.WCRETURN_CODE DWIFWcWiMaxDisconnect()
         {
-            WCRETURN_CODE ret = DetectWanIntUtils.WCRETURN_CODE.OPERATION_SUCCESSFUL;
+            WCRETURN_CODE ret = DetectWanInterface.WCRETURN_CODE.OPERATION_SUCCESSFUL;
             try
             {
                 ret = (WCRETURN_CODE)WcWiMaxDisconnect();
@@ -1658,9 +1658,9 @@ namespace DetectWanInterface
         /// </summary>
         /// <param name="nConnectState">The connection state.</param>
         /// <returns>Returns the WCRETURN code</returns>
-        public DetectWanIntUtils.WCRETURN_CODE DWIFWcWiMaxGetConnectState(out WC_ConnectionState nConnectState)
+        public DetectWanInterface.WCRETURN_CODE DWIFWcWiMaxGetConnectState(out WC_ConnectionState nConnectState)
         {
-            WCRETURN_CODE ret = DetectWanIntUtils.WCRETURN_CODE.OPERATION_SUCCESSFUL;
+            WCRETURN_CODE ret = DetectWanInterface.WCRETURN_CODE.OPERATION_SUCCESSFUL;
             nConnectState = WC_ConnectionState.WIRELESS_WAN_CONNECTION_STATE_UNKNOWN ;
             try
             {
@@ -1678,9 +1678,9 @@ namespace DetectWanInterface
         /// </summary>
         /// <param name="wcStatus">Passes out the connection status structure.</param>
         /// <returns>Returns the WCRETURN code</returns>
-        public DetectWanIntUtils.WCRETURN_CODE DWIFWcWiMaxGetConnectionStatus(out WC_CONNECTION_STATUS wcStatus)
+        public DetectWanInterface.WCRETURN_CODE DWIFWcWiMaxGetConnectionStatus(out WC_CONNECTION_STATUS wcStatus)
         {
-            WCRETURN_CODE ret = DetectWanIntUtils.WCRETURN_CODE.OPERATION_SUCCESSFUL;
+            WCRETURN_CODE ret = DetectWanInterface.WCRETURN_CODE.OPERATION_SUCCESSFUL;
             wcStatus = Init_WC_CONNECTION_STATUS();
             try
             {
@@ -1699,9 +1699,9 @@ namespace DetectWanInterface
         /// </summary>
         /// <param name="nRadioState">The radio state.</param>
         /// <returns>The WCRETURN code.</returns>
-        public DetectWanIntUtils.WCRETURN_CODE DWIFWcWiMaxGetRadioState(out WanRadioStatus nRadioState)
+        public DetectWanInterface.WCRETURN_CODE DWIFWcWiMaxGetRadioState(out WanRadioStatus nRadioState)
         {
-            WCRETURN_CODE ret = DetectWanIntUtils.WCRETURN_CODE.OPERATION_SUCCESSFUL;
+            WCRETURN_CODE ret = DetectWanInterface.WCRETURN_CODE.OPERATION_SUCCESSFUL;
             nRadioState = WanRadioStatus.WAN_RADIO_STATE_UNKNOWN;
             try
             {
@@ -1714,9 +1714,9 @@ namespace DetectWanInterface
             return ret;
         }
 
-        public DetectWanIntUtils.WCRETURN_CODE DWIFWcWiMaxSetRadioState(WanRadioStatus nRadioState)
+        public DetectWanInterface.WCRETURN_CODE DWIFWcWiMaxSetRadioState(WanRadioStatus nRadioState)
         {
-            WCRETURN_CODE ret = DetectWanIntUtils.WCRETURN_CODE.OPERATION_SUCCESSFUL;
+            WCRETURN_CODE ret = DetectWanInterface.WCRETURN_CODE.OPERATION_SUCCESSFUL;
             try
             {
                 ret = (WCRETURN_CODE)WcWiMaxSetRadioState(nRadioState);
@@ -1728,9 +1728,9 @@ namespace DetectWanInterface
             return ret;
         }
      
-        public DetectWanIntUtils.WCRETURN_CODE DWIFWcWiMaxGetSignalStrength(out WC_SIGNAL_INFO wcSignalInfo)
+        public DetectWanInterface.WCRETURN_CODE DWIFWcWiMaxGetSignalStrength(out WC_SIGNAL_INFO wcSignalInfo)
         {
-            WCRETURN_CODE ret = DetectWanIntUtils.WCRETURN_CODE.OPERATION_SUCCESSFUL;
+            WCRETURN_CODE ret = DetectWanInterface.WCRETURN_CODE.OPERATION_SUCCESSFUL;
             wcSignalInfo = Init_WC_SIGNAL_INFO();
             try
             {
@@ -1747,9 +1747,9 @@ namespace DetectWanInterface
         /// Gets the properties of selected Wimax card.
         /// </summary>
         /// <param name="wcProperty">The selected Wimax card properties.</param>
-        public DetectWanIntUtils.WCRETURN_CODE DWIFWcWiMaxGetProperties(out WC_CARD_INFO wcProperty)
+        public DetectWanInterface.WCRETURN_CODE DWIFWcWiMaxGetProperties(out WC_CARD_INFO wcProperty)
         {
-            WCRETURN_CODE ret = DetectWanIntUtils.WCRETURN_CODE.OPERATION_SUCCESSFUL;
+            WCRETURN_CODE ret = DetectWanInterface.WCRETURN_CODE.OPERATION_SUCCESSFUL;
             wcProperty = new WC_CARD_INFO();
             try
             {
@@ -1767,9 +1767,9 @@ namespace DetectWanInterface
         /// Gets the selected WiMax cards service coverage.
         /// </summary>
         /// <param name="wcCoverageStatus">Passes out the coverage status structure.</param>
-        public DetectWanIntUtils.WCRETURN_CODE DWIFWcWiMaxGetServiceCoverage(out WC_COVERAGE_STATUS wcCoverageStatus)
+        public DetectWanInterface.WCRETURN_CODE DWIFWcWiMaxGetServiceCoverage(out WC_COVERAGE_STATUS wcCoverageStatus)
         {
-            WCRETURN_CODE ret = DetectWanIntUtils.WCRETURN_CODE.OPERATION_SUCCESSFUL;
+            WCRETURN_CODE ret = DetectWanInterface.WCRETURN_CODE.OPERATION_SUCCESSFUL;
             wcCoverageStatus = Init_WC_COVERAGE_STATUS();
             try
             {
@@ -1786,10 +1786,10 @@ namespace DetectWanInterface
         /// Gets the activation state of selected Wimax card.
         /// </summary>
         /// <param name="nActivationState">The activation state.</param>
-        public DetectWanIntUtils.WCRETURN_CODE DWIFWcWiMaxGetActivationState(out WC_ActivationState nActivationState)
+        public DetectWanInterface.WCRETURN_CODE DWIFWcWiMaxGetActivationState(out WC_ActivationState nActivationState)
         {
             Wantracelog.LogEntry("DWIFWcGetActivationState Entered");
-            WCRETURN_CODE ret = DetectWanIntUtils.WCRETURN_CODE.OPERATION_SUCCESSFUL;
+            WCRETURN_CODE ret = DetectWanInterface.WCRETURN_CODE.OPERATION_SUCCESSFUL;
             nActivationState = WC_ActivationState.WC_ACTIVATION_STATE_NOT_ACTIVATED;
             try
             {
@@ -1806,9 +1806,9 @@ namespace DetectWanInterface
         /// <summary>
         /// Gets the WiMax carrier ID.
         /// </summary>
-        public DetectWanIntUtils.WanReturnCode DWIFWcWiMaxGetCarrierID(out WIMAX_CARRIER_ID carrierid)
+        public DetectWanInterface.WanReturnCode DWIFWcWiMaxGetCarrierID(out WIMAX_CARRIER_ID carrierid)
         {
-            WanReturnCode ret = DetectWanIntUtils.WanReturnCode.WAN_RC_SUCCESS;
+            WanReturnCode ret = DetectWanInterface.WanReturnCode.WAN_RC_SUCCESS;
             carrierid = WIMAX_CARRIER_ID.WC_CARRIER_NONE;
 
             return ret;
@@ -1817,9 +1817,9 @@ namespace DetectWanInterface
         /// <summary>
         /// Gets latest NSP information from the modem, across device states
         /// </summary>
-        public DetectWanIntUtils.WCRETURN_CODE DWIFWcWiMaxPerformWideScan()
+        public DetectWanInterface.WCRETURN_CODE DWIFWcWiMaxPerformWideScan()
         {
-            WCRETURN_CODE ret = DetectWanIntUtils.WCRETURN_CODE.OPERATION_SUCCESSFUL;
+            WCRETURN_CODE ret = DetectWanInterface.WCRETURN_CODE.OPERATION_SUCCESSFUL;
 
             try
             {
@@ -1835,10 +1835,10 @@ namespace DetectWanInterface
         /// <summary>
         /// Gets the available networks on the wima devcie, across device states
         /// </summary>
-        public DetectWanIntUtils.WCRETURN_CODE DWIFWcWiMaxGetAvailableNetworks(out ArrayList list_WC_WIMAX_API_NSP_INFO)
+        public DetectWanInterface.WCRETURN_CODE DWIFWcWiMaxGetAvailableNetworks(out ArrayList list_WC_WIMAX_API_NSP_INFO)
         {
             list_WC_WIMAX_API_NSP_INFO = new ArrayList();
-            WCRETURN_CODE ret = DetectWanIntUtils.WCRETURN_CODE.OPERATION_SUCCESSFUL;
+            WCRETURN_CODE ret = DetectWanInterface.WCRETURN_CODE.OPERATION_SUCCESSFUL;
 
             bool bMoreNetworks;
             // iCallerID is seeded from the instance counter but is an out argument, so the DLL
@@ -1854,7 +1854,7 @@ namespace DetectWanInterface
                     // Fill it!
                     WC_WIMAX_API_NSP_INFO nspInfo = Init_WC_NSPINFO();
 
-                    ret = (DetectWanIntUtils.WCRETURN_CODE)WcWiMaxGetAvailableNetworks(out nspInfo,
+                    ret = (DetectWanInterface.WCRETURN_CODE)WcWiMaxGetAvailableNetworks(out nspInfo,
                         out iCallerID, out bMoreNetworks);
                     list_WC_WIMAX_API_NSP_INFO.Add(nspInfo);
                 }
@@ -3370,7 +3370,7 @@ namespace DetectWanInterface
         }
 
 
-        public WCRETURN_CODE SP_ResetSignup(DetectWanIntUtils.CARRIER_ID carrierID)
+        public WCRETURN_CODE SP_ResetSignup(DetectWanInterface.CARRIER_ID carrierID)
         {
             string postConnectPluginName = "";
             WCRETURN_CODE retval = WCRETURN_CODE.OPERATION_SUCCESSFUL;
@@ -3404,7 +3404,7 @@ namespace DetectWanInterface
             return retval;
         }
 
-        public WCRETURN_CODE SP_PostConnectLaunchActivation(DetectWanIntUtils.CARRIER_ID carrierID)
+        public WCRETURN_CODE SP_PostConnectLaunchActivation(DetectWanInterface.CARRIER_ID carrierID)
         {
             string postConnectPluginName = "";
             WCRETURN_CODE retval = WCRETURN_CODE.OPERATION_SUCCESSFUL;

@@ -4,7 +4,7 @@ using Wananc;
 
 namespace BelnoBex
 {
-    internal class CalvalinLogger
+    internal class EricssonLogger
     {
         const string KEY_OPTIONS = @"Software\Evritra\MobileBroadbandConnect\Options";
         const string VALUE_SHOWUI = "ShowUI";

@@ -1392,6 +1392,7 @@ namespace BelnoBex
 
                 EricssonLogger.WriteLogEntry(_GetMethodName());
                 nRet = (int)WCRETURN_CODE.WAN_CMD_RESULT_SUCCESS;
+                nConnectState = m_gsmToWancom.ErGsmToWancom_ConnectState(m_ConnectState);
 
                 string szConnectString = m_gsmToWancom.GetWancomConnectStateString(nConnectState);
                 EricssonLogger.WriteLogMessage(_GetMethodName(), "Ericsson ConnectState: " + m_ConnectState.ToString() + "  ----  Wancom: " + szConnectString);

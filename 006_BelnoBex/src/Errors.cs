@@ -18,6 +18,7 @@ namespace BelnoBex
         /// </summary>
         NO_CONNECTION_TO_DEVICE                               =     1,
         OPERATION_NOT_ALLOWED                                 =     3,
+        COMMAND_NOT_ALLOWED                                   =     OPERATION_NOT_ALLOWED,
         OPERATION_NOT_SUPPORTED                               =     4,
         /// <summary>
         /// Codes 1 to 47 use the same numbers as the modem's own mobile equipment error list (CME
@@ -104,6 +105,7 @@ namespace BelnoBex
         OPERATION_NOT_ALLOWED_IN_CURRENT_STATE                =  1002, 
         API_NOT_OPEN                                          =  1003, 
         API_ALREADY_OPEN                                      =  1004,
+        ALREADY_OPEN                                          =  API_ALREADY_OPEN,
         API_NOT_READY_FOR_OPERATION                           =  1005,
         TIMEOUT                                               =  1006, 
         FUNCTION_NOT_SUPPORTED                                =  1007,
@@ -115,6 +117,7 @@ namespace BelnoBex
         GENERIC_OPERATION_NOT_SUPPORTED                       =  1009,
         GENERIC_INVALID_PARAMETER                             =  1010,
         GENERIC_UNKNOWN                                       =  1011,
+        INCOMPATIBLE_SUBSCRIPTION                             =  1012,
 
         /// <summary>
         /// Each hundred from here on covers one subsystem: 1100 device, 1200 SIM, 1300 profiles,
@@ -123,6 +126,8 @@ namespace BelnoBex
         NO_DEVICE                                             =  1100, 
         NO_DEVICE_ACCESS                                      =  1101, 
         MODULE_FAILURE                                        =  1102, 
+        COMPANY_NOT_ALLOWED                                   =  1103,
+        ALREADY_COMMUNICATING                                 =  1104,
 
         NO_SIM_CARD_ACCESS                                    =  1200, 
         SIM_ALREADY_UNLOCKED                                  =  1201,
@@ -131,9 +136,10 @@ namespace BelnoBex
         SIM_LOCK_ALREADY_ENABLED                              =  1204,
         SIM_LOCK_ALREADY_DISABLED                             =  1205,
         /// <summary>
-        /// 1206 to 1208 are unassigned; this stays distinct from INCORRECT_PASSWORD (16), which is
+        /// 1206 and 1207 are unassigned; this stays distinct from INCORRECT_PASSWORD (16), which is
         /// the modem's own report.
         /// </summary>
+        SIM_BLOCKED                                           =  1208,
         SIM_INCORRECT_PASSWORD                                =  1209,
 
         NO_ACTIVE_PROFILE                                     =  1300,
@@ -155,6 +161,7 @@ namespace BelnoBex
         LCP_FAILED                                            =  1503,
         AUTHENTICATION_FAILED                                 =  1504,
         IPCP_FAILED                                           =  1505,
+        CONNECTING                                            =  1506,
 
         RADIO_OFF                                             =  1600,
         RADIO_ALREADY_ON                                      =  1601,

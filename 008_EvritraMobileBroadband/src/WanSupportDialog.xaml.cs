@@ -9,7 +9,6 @@ using System.Xml.XPath;
 using System.Diagnostics;
 using System.Data;
 using System.Windows.Forms;
-using EvvaVo.DetectWanIntUtil;
 using Evritra.MobileBroadband.Strings;
 using Evritra.MobileBroadband.Logging;
 using Evritra.TVT.Core.Logging;

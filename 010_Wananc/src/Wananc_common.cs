@@ -8,13 +8,20 @@ using System.Globalization;
 using System.IO;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
-using WanancLogger;
 using System.Drawing;
 
 namespace Wananc
 {
     public class Wananc_common
     {
+        /// <summary>
+        /// What IsSIMPinEnabled returns: 1 when the SIM asks for its PIN.
+        /// </summary>
+        public enum SIM_PIN_STATUS
+        {
+            SIM_PIN_ENABLED = 1
+        }
+
         #region Private Constants
 
         private const string COMP_ID   = "ComponentId";
@@ -913,7 +920,7 @@ namespace Wananc
             try
             {
                 // 1 asks the interface to keep the radio on while releasing.
-                WanInterface.DWIFWcRelease(1); // release connection, keep radio on
+                WanInterface.DWIFWcRelease(1, 0); // release connection, keep radio on
             }
             catch (Exception e)
             {
@@ -1646,7 +1653,7 @@ namespace Wananc
                 if (retCode == WanReturnCode.Success)
                 {
                     Wantracelog.LogEntry("DEBUG: Wananc_common Using WANCOM DLL for WAN initialization");
-                    retCode = wanIntf.DWIFWcInitialize();
+                    retCode = wanIntf.DWIFWcInitialize(false);
                     Wantracelog.LogEntry("DEBUG: Wananc_common DWIFWcInitialize returned: " + retCode);
 
                     if (retCode != WanReturnCode.Success)

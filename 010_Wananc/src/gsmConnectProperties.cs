@@ -1,5 +1,4 @@
 using System;
-using wanancres;
 
 namespace Wananc
 {

@@ -4,7 +4,6 @@ using System;
 using System.Resources;
 using System.Windows.Forms;
 using DetectWanInterface;
-using WanancLogger;
 
 namespace Wananc
 {

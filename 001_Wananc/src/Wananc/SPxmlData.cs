@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using DetectWanIntUtils;
-using WananAppForWin7;
 using System.Collections;
 using System.Data;
 

@@ -31,7 +31,17 @@ namespace DetectWanIntUtils
         EVENT_WWAN_CONNECTION_STATUS_CHANGE,
         EVENT_WWAN_CONNECTION_STATS_CHANGE,
         EVENT_WWAN_NETWORK_STATUS_CHANGE,
-        EVENT_WWAN_UPGRADE_NDFU
+        EVENT_WWAN_UPGRADE_NDFU,
+        PermanentDevErrorDetected
     };
+
+    /// <summary>
+    /// Results of the managed-path calls that have no wancom.dll counterpart; cast to WanReturnCode.
+    /// </summary>
+    public enum WC_Proc_Errors
+    {
+        WAN_OPERATION_SUCCESS = WanReturnCode.Success,
+        WAN_SERVICE_UNAVAILABLE = WanReturnCode.ErrorGeneral
+    }
 
  }

@@ -3,9 +3,7 @@ using System;
 using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using Wananc;
-using wanancres;
 using static System.Net.Mime.MediaTypeNames;
-using static WanancLogger.Constants;
 
 namespace DetectWanIntUtils
 {

@@ -47,7 +47,20 @@ namespace DetectWanInterface
         NetworkReject,
         PinNotInitialized,
         PinDisabled,
-        PinEnabledVerified
+        PinEnabledVerified,
+
+        // 002's and 006's spellings
+        WC_SIM_STATUS_UNKNOWN = Unknown,
+        WC_SIM_READY = Ok,
+        WC_SIM_BLOCKED = Pin1Blocked,
+        SimNotInserted = NotInserted,
+        PinRequired = Locked,
+        PhoneToSimLocked = Locked,
+        PukRequired = Pin1Blocked,
+        SimFailure = Failure,
+        ERROR = Failure,
+        UNLOCKED_SECUREMODE = PinDisabled,
+        LOCKED_SECUREMODE = PinEnabledVerified
     }
     /// <summary>
     /// The numbers are explicit and have gaps: CDMA carriers are below 100, and GSM carriers start
@@ -85,7 +98,30 @@ namespace DetectWanInterface
         WAN_CARRIER_KPN_NETHERLAND     = 205,
         WAN_CARRIER_EVRITRA_MOBILE_ACCESS     = 208,
         WAN_CARRIER_T_MOBILE        = 209,  
-        WAN_CARRIER_TEST          =301
+        WAN_CARRIER_TEST          =301,
+
+        // 001's, 002's and 006's spellings
+        UNKNOWN = WAN_CARRIER_UNKNOWN,
+        CARRIER_ID_UNKNOWN = WAN_CARRIER_UNKNOWN,
+        C_ID_GENERIC = WAN_CARRIER_UNKNOWN,
+        C_ID_DALRADEX = WAN_CARRIER_DALRADEX,
+        GENERIC_GSM = WAN_CARRIER_GSM_UNKNOWN,
+        GRC_VOF = WAN_CARRIER_VODAFONE_GREECE,
+        IRE_VODA = WAN_CARRIER_VODAFONE_IRELAND,
+        NDL_VODA = WAN_CARRIER_VODAFONE_NETHERLAND,
+        ESP_VOD = WAN_CARRIER_VODAFONE_SPAIN,
+        GBR_VOD = WAN_CARRIER_VODAFONE_UK,
+        SWITZ_SWISSCOM = WAN_CARRIER_SWISSCOM,
+        KPN = WAN_CARRIER_KPN_NETHERLAND,
+        GMN_TMOB = WAN_CARRIER_T_MOBILE,
+        TELSTRA = 210,
+        FRA_ORG = 211,
+        ITA_TIM = 212,
+        TWO_NEW_ZEALAND = 213,
+        PRT_TMN = 214,
+        ZAF_MOM = 215,
+        SWD_TLSRA = 216,
+        HK = 217
     }
 
     /// <summary>
@@ -95,7 +131,8 @@ namespace DetectWanInterface
     public enum WIMAX_CARRIER_ID
     {
         WIMAX_CARRIER_UNKNOWN = 500,
-        WIMAX_CARRIER_SPRINT_XOHM
+        WIMAX_CARRIER_SPRINT_XOHM,
+        WC_CARRIER_NONE = WIMAX_CARRIER_UNKNOWN
     }
 
     public enum VENDOR_ID
@@ -106,8 +143,8 @@ namespace DetectWanInterface
         WAN_VENDOR_CINGULAR,
         WAN_VENDOR_SWISSCOM,
         WAN_VENDOR_TELUS,
-        WAN_VENDOR_SMARTONE
-                         
+        WAN_VENDOR_SMARTONE,
+        VID_GENERIC = WAN_VENDOR_UNKNOWN
     }
     public enum WIN_VERSION
     {
@@ -117,7 +154,9 @@ namespace DetectWanInterface
         WIN_VT_32,
         WIN_VT_64,
         WIN_7_32,
-        WIN_7_64
+        WIN_7_64,
+        WIN_VISTA = WIN_VT_32,
+        WIN_7 = WIN_7_32
     }
 
     public enum ENUM_ANC_REG_VALUES
@@ -181,7 +220,34 @@ namespace DetectWanInterface
 
         WC_DEVICE_HW_SWITCH_ON=50,
         WC_OTHER_NOTACTIVATED=512,
-		WC_OTHER_ACTIVATION_UNKNOWN=513
+		WC_OTHER_ACTIVATION_UNKNOWN=513,
+
+        // 002's spellings
+        OPERATION_SUCCESSFUL = WC_SUCCESS,
+        OPERATION_UNSUCCESSFUL = WC_ERR_GENERAL,
+        E_WAN_GENERIC_FAILURE = WC_ERR_GENERAL,
+        E_WAN_SIM_INVALID_PUK_CODE = WC_SIM_UNBLOCK_CODE_NOT_VALID,
+        E_WAN_DEVICE_CALLFLOWFAILEDMIN = 100,
+
+        // 006's spellings
+        WC_NO_ERROR = WC_SUCCESS,
+        WAN_CMD_RESULT_SUCCESS = WC_SUCCESS,
+        WAN_CMD_RESULT_FAIL = WC_ERR_GENERAL,
+        WC_NOT_SUPPORTED = WC_ERR_NOT_SUPPORTED,
+        WC_INVALID_PARAMETERS = WC_ERR_INVALID_PARAM,
+        WC_COMMAND_TIMED_OUT = WC_ERR_API_TIMED_OUT,
+        WC_API_NOT_READY_FOR_OPERATION = WC_ERR_DEVICE_BUSY,
+        WC_UNKNOWN_HANDLE = WC_ERR_DEVICE_NOT_FOUND,
+        WC_NO_CARD_INSTALLED = WC_ERR_DEVICE_NOT_FOUND,
+        WC_SIM_LOCKED = WC_SIM_PIN_REQUIRED,
+        WC_SIM_PUK_LOCKED = WC_SIM_BLOCKED,
+        WC_SIM_CARD_BLOCKED = WC_SIM_BLOCKED,
+        WC_INCORRECT_PIN_CODE = WC_SIM_PIN_CODE_NOT_VALID,
+        WC_SIM_FAILURE = WC_SIM_READ_ERROR,
+        WC_SIM_NOT_PRESENT = WC_SIM_NOT_INSERTED,
+        WC_NETWORK_LOCKED = WC_SIM_NETWORK_REJECT,
+        WC_CANNOT_GET_CURRENT_SIMLOCK_STATE = WC_SIM_UNKNOWN,
+        WC_SIM_INVALID = WC_SIM_UNKNOWN
     }
 
     public enum WC_WIMAX_CALLBACK_EVENTS
@@ -202,6 +268,7 @@ namespace DetectWanInterface
         , WC_WIMAX_API_PARTNER
         , WC_WIMAX_API_ROAMING_PARTNER
         , WC_WIMAX_API_UNKNOWN
+        , WC_WIMAX_API_NW_TYPE_LAST
     } ;
 
 
@@ -224,13 +291,25 @@ namespace DetectWanInterface
         WC_GSM_HSPA ,
         WC_GSM_UMTS
 	,
-	WC_WIMAX_1 = 0x20
+	WC_WIMAX_1 = 0x20,
+
+        // 002's and 006's spellings
+        WC_NETWORK_COVERAGE_UNKNOWN = 0xFF,
+        WC_MODE_UNKNOWN = WC_NETWORK_COVERAGE_UNKNOWN,
+        WC_MODE_GSM = WC_GSM,
+        WC_MODE_GPRS = WC_GSM_GPRS,
+        WC_MODE_EDGE = WC_GSM_EDGE,
+        WC_MODE_UMTS = WC_GSM_UMTS,
+        WC_MODE_GSM_COMPACT = 0x16
     }
 
     public enum WC_RoamingState
     {
         WC_Home,
-        WC_Roaming
+        WC_Roaming,
+        WC_ROAM_STATE_UNKNOWN,
+        HomeNetwork = WC_Home,
+        Roaming = WC_Roaming
     }
 
     public enum WC_AUTH_TYPE
@@ -260,21 +339,14 @@ namespace DetectWanInterface
         WC_OTASP_PRL_DOWNLOADED, /* Activation in progress..PRL data download complete */
         WC_OTASP_SPC_DOWNLOADED, /* Activation in progress..Service Programming Code download complete */
         WC_OTASP_SETTINGS_COMMITTED, /* Activation in progress..settings committed on the device */
-        WC_NOT_FOUND
+        WC_NOT_FOUND,
+        WC_NOT_CONFIGURED,
+
+        // 002's and 006's spellings
+        WC_ACTIVATION_STATE_NOT_ACTIVATED = WC_NOT_ACTIVATED,
+        WC_OTHER_ERROR = WC_ACTIVATION_UNKNOWN
     }
 
-    /// <summary>
-    /// -1 means no radio state applies. The values 0 to 3 are explicit so that they match the
-    /// numbers carried in WC_CONNECTION_STATUS.
-    /// </summary>
-    public enum WanRadioStatus
-    {
-        WC_RADIO_NOT_APPLICABLE = -1,
-        WC_RADIO_SWITCH_OFF = 0,
-        WC_RADIO_SWITCH_ON = 1,
-        WC_RADIO_HW_SWITCH_OFF = 2,
-        WC_RADIO_UNKNOWN = 3
-    }
     public enum WC_ConnectionState
     {
         WC_NOT_CONNECTED ,
@@ -290,7 +362,29 @@ namespace DetectWanInterface
         WC_OTA_STARTED,      /* OTA has started */
         WC_OTA_PROGRAMED,    /* OTA package complete or wait for data retry */
         WC_OTA_ENDED,        /* OTA has completed */
-        WC_OTA_FAILED        /* Unknown reason */
+        WC_OTA_FAILED,        /* Unknown reason */
+
+        // 002's and 006's spellings
+        WIRELESS_WAN_CONNECTION_STATE_UNKNOWN = WC_STATE_UNKNOWN,
+        DISCONNECTED = WC_NOT_CONNECTED
+    }
+
+    /// <summary>
+    /// The iFlag of DWIFWcRelease: RESET_SELECT_DEVICE turns the radio off, INIT_DEVICE keeps it on.
+    /// </summary>
+    public enum enumReleaseFlags
+    {
+        RESET_SELECT_DEVICE,
+        INIT_DEVICE
+    }
+
+    /// <summary>
+    /// The nIsGSM value of WC_CARD_INFO.
+    /// </summary>
+    public enum e_CARRIER_TYPE
+    {
+        CDMA,
+        GSM
     }
 
     public enum CurrentUIState

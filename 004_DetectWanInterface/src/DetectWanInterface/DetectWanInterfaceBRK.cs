@@ -8,9 +8,7 @@ using System.Management;
 using System.Reflection;
 using System.Windows.Forms;
 using Wananc;
-using wanancres;
 using static System.Net.Mime.MediaTypeNames;
-using static WanancLogger.Constants;
 namespace DetectWanInterface 
 {
     /// <summary>

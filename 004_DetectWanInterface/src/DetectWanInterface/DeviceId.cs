@@ -2,7 +2,6 @@ using System.Management;
 
 namespace DetectWanInterface
 {
-    using LOGGER = WanancLogger;
 
     /// <summary>
     /// Hardware IDs: -1 marks a read error, 0 means no module, and known models run from 106
@@ -26,6 +25,37 @@ namespace DetectWanInterface
         WanHWEricssonN5321GW = 116,
         WanHWQualcommQdl901F = 117,
         WanHWIntelEM7345 = 118,
+
+        // 002's and 006's spellings
+        HW_UNKNOWN = WanHWUnknown,
+        ERICSSON_F3507G_WWAN = WanHWEricssonF3507G,
+        ERICSSON_F3607GW_EV_DO = WanHWEricssonF3607GW,
+        ERICSSON_F3607GW_GSM_HSPA_HSUPA = WanHWEricssonF3607GWVodafone,
+        ERICSSON_F5521GW_LTE = WanHWEricssonF5521GW,
+        ERICSSON_F5521GW_LTE_SA = WanHWEricssonH5321GW,
+        ERICSSON_F5521GW_LTE_NSA = WanHWEricssonN5321GW,
+        F3607gw = WanHWEricssonF3607GW,
+        F3607gwVodafone = WanHWEricssonF3607GWVodafone,
+        F5521gw = WanHWEricssonF5521GW,
+        H5321gw = WanHWEricssonH5321GW,
+        N5321gw = WanHWEricssonN5321GW,
+
+        // 010's spellings
+        WHI_NONE = WanHWNone,
+        VMAL_UNASSIGNED_HARDWARE_ID = WanHWNone,
+        Unknown = WanHWUnknown,
+        WHW_UNKNOWN = WanHWUnknown,
+        HWID_UNKNOWN = WanHWUnknown,
+        MC5720 = 101,
+        GobiE = WanHWQualcommQdl9202,
+        HWID_GOBI = WanHWQualcommQdl9202,
+        HWID_GOBI_CORAL = WanHWQualcommQdl9205,
+        HWID_GOBI_CORAL_QRD = WanHWQualcommQdl9013,
+        WHW_WP7502_QC8200 = 119,
+        WHW_WP7502_QC6085 = 120,
+        WHW_WP7501_QC8280 = 121,
+        WHI_HL7565 = 122,
+        VMAL_QUALCOMM_ULTIMATE_USB_CDMA_DIVERSITY_2_WATT_HARDWARE_ID = 123,
     }
 
     /// <summary>

@@ -11,6 +11,11 @@ namespace DetectWanInterface
         /// Distinguishes a physical radio switch from a software-off state, which Off covers.
         /// </summary>
         HardwareSwitchOff = 3, 
+
+        // 002's and 006's spellings
+        WAN_RADIO_STATE_UNKNOWN = Unknown,
+        ScanningOff = 4,
+        On_Permanent = 5,
     }
 
     /// <summary>
@@ -57,5 +62,46 @@ namespace DetectWanInterface
         WanInitializationFailed = 514,
         WanMccMncMismatch = 515,
         PrlUpdateFailed = 516,
+
+        // 002's spellings
+        WAN_RC_SUCCESS = Success,
+        WAN_HARDWARE_RADIO_OFF_DETECTED = DeviceSwitchOff,
+        WAN_HARDWARE_RADIO_ON_DETECTED = DeviceSwitchOn,
+
+        // 010's spellings
+        RC_SUCCESS = Success,
+        RETURN_SUCCESS = Success,
+        WCRESULT_SUCCESS = Success,
+        WC_SUCCESS = Success,
+        WRC_NO_ERROR = Success,
+        RETURN_UNKNOWN_ERROR = ErrorGeneral,
+        UNKNOWN_REASON = ErrorGeneral,
+        WC_SYSTEM_TEMP_ERROR = ErrorGeneral,
+        RETURN_INTERFACE_ERROR = ApiError,
+        WC_LOAD_DRIVER_FAILED = ApiDllLoadFailed,
+        WR_MANAGABILITYNOLOAD = ApiDllLoadFailed,
+        RC_WAN_HW_SWITCHED_OFF = DeviceSwitchOff,
+        WC_HARDWARE_TURNED_OFF = DeviceSwitchOff,
+        WWAN_DEVICE_STATUS_RADIO_OFF = DeviceSwitchOff,
+        RC_WAN_HW_NOT_PRESENT = DeviceNotFound,
+        WC_NO_DEVICE_FOUND = DeviceNotFound,
+        WC_NOT_IN_CONTROL = WanConnectionNotInControl,
+        WC_RETRY = WanConnectionRetrying,
+        SIM_PUC_NOT_BLOCKED = SimPinNotRequired,
+        RETURN_SIM_LOCKED = SimPinRequired,
+        WC_CONNECTION_FAILED_SIM_LOCKED = SimPinRequired,
+        WC_STS_SimStatusLock = SimPinRequired,
+        RETURN_SIM_BLOCKED = SimBlocked,
+        WC_CONNECTION_FAILED_SIM_BLOCKED = SimBlocked,
+        WC_STS_SimStatusBlocked = SimBlocked,
+        WC_STS_InvalidPIN = SimPinNotValid,
+        WC_STS_InvalidPUK = SimUnblockCodeNotValid,
+        WC_CONNECTION_FAILED_SIM_ERROR = SimReadError,
+        WC_PROBLEM_WITH_SIM = SimReadError,
+        WC_SIM_NOT_INSERTED = SimNotInserted,
+        WC_SIM_NOT_PRESENT = SimRemoved,
+        WC_SIM_CARD_UNKNOWN = SimUnknown,
+        WC_WIRELESS_SERVICE_NOT_AVAILABLE = SimRejectedByNetwork,
+        WC_NOT_ACTIVATED = WanNotActivated,
     }
 }

@@ -1,9 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using WanDetectInt;
-using WananInt;
-using WananLogger;
 
 using System.Drawing;
 using System.Resources;

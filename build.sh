@@ -1,0 +1,34 @@
+#!/usr/bin/env bash
+# Builds every part into bin/.  `bash build.sh test` also runs the tests under Mono.
+set -euo pipefail
+cd "$(dirname "$0")"
+export MONO_IOMAP=all
+
+# Projects that compile, in build order (each goes into bin/).
+PROJECTS=(
+  004_DetectWanInterface/DetectWanInterface.csproj
+  003_LMBCHelper/LMBCHelper.csproj
+  009_UserShortcutCreator/UserShortcutCreator.csproj
+)
+
+mkdir -p bin
+gcc -shared -fPIC -O2 -o bin/libshell32.so stubs/shell32/shell32.c   # shell32.dll stand-in (003)
+gcc -shared -fPIC -O2 -o bin/libwancom.so stubs/wancom/wancom.c     # wancom.dll stand-in: the WWAN card
+for p in "${PROJECTS[@]}"; do
+  dotnet build "$p" -nologo -v q -clp:ErrorsOnly
+done
+
+if [ "${1:-}" = "test" ]; then
+  dotnet build tests/Wananc.Tests/Wananc.Tests.csproj -nologo -v q -clp:ErrorsOnly
+  runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+  status=0
+  display=""
+  [ -n "${DISPLAY:-}" ] || display="xvfb-run -a"
+  (cd bin && $display mono "$runner" Wananc.Tests.dll -noshadow -parallel none -xml ../obj/test-results.xml) || status=$?
+  python3 - <<'PY'
+import xml.etree.ElementTree as ET
+a = ET.parse("obj/test-results.xml").getroot().find("assembly")
+print(f"{a.get('passed')} passed, {a.get('failed')} failed")
+PY
+  exit $status
+fi
