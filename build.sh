@@ -9,11 +9,18 @@ PROJECTS=(
   004_DetectWanInterface/DetectWanInterface.csproj
   003_LMBCHelper/LMBCHelper.csproj
   009_UserShortcutCreator/UserShortcutCreator.csproj
+  stubs/DetwanHw/DetwanHw.csproj
+  001_Wananc/CreateWin7WanProfile.csproj
+  010_Wananc/Wananc.csproj
 )
 
 mkdir -p bin
 gcc -shared -fPIC -O2 -o bin/libshell32.so stubs/shell32/shell32.c   # shell32.dll stand-in (003)
 gcc -shared -fPIC -O2 -o bin/libwancom.so stubs/wancom/wancom.c     # wancom.dll stand-in: the WWAN card
+# wanancsp.dat, the service-provider list: wanancsp.xml encrypted with WanXmlDecryptor's key and IV
+# (the UTF-16 bytes of its 8-character strings), AES-128-CBC with PKCS7 padding.
+openssl enc -aes-128-cbc -K 4b004500590050004c00480044005200 -iv 4900560050004c004800440052003000 \
+  -in 001_Wananc/wanancsp.xml -out bin/wanancsp.dat
 for p in "${PROJECTS[@]}"; do
   dotnet build "$p" -nologo -v q -clp:ErrorsOnly
 done

@@ -820,6 +820,23 @@ namespace DetectWanInterface
         {
             WCRETURN_CODE ret = WCRETURN_CODE.OPERATION_SUCCESSFUL;
             nConnectState = WC_ConnectionState.WIRELESS_WAN_CONNECTION_STATE_UNKNOWN;
+            try
+            {
+                if (m_bIsDotNetInterface)
+                {
+                    ret = (WCRETURN_CODE)m_IWWANDotNetInf.GetConnectState(out nConnectState);
+                }
+                else
+                {
+                    WC_CONNECTION_STATUS wcStatus;
+                    ret = (WCRETURN_CODE)WcGetConnectionStatus(out wcStatus);
+                    nConnectState = wcStatus.nConnectionState;
+                }
+            }
+            catch (System.Exception e)
+            {
+                _LogError(e);
+            }
             return ret;
         }
 

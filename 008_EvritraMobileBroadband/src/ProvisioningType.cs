@@ -30,5 +30,6 @@ namespace Evritra.MobileBroadband
         MsidDownloaded,
         PrlDownloaded,
         MipProfileDownloaded,
+        Unknown,
     }
 }

@@ -16,6 +16,7 @@ namespace Evritra.MobileBroadband
     using System.Security.AccessControl;
     using System.Security.Principal;
     using System.Diagnostics.CodeAnalysis;
+    using WanXmlDecryptor = Wananc.WanXmlDecryptor;
 
     /// <summary>
     /// A data class to hold available provider data (from XML file)

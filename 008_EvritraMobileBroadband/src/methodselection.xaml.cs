@@ -381,7 +381,7 @@ namespace Evritra.MobileBroadband
                     // The button is disabled before the warning is built, so it stays disabled
                     // even if creating or adding the warning fails.
                     radioButton.IsEnabled = false;
-                    WanError ErrorDisplay = new WanError(choicePanel);
+                    WanError ErrorDisplay = new WanError(choicePanel, null);
                     if (ErrorDisplay != null)
                     {
                         // With no internet, the warning gets a retry button; RecheckInternetState

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Data;
 using System.Resources;
 using DetectWanInterface;
-using Wantracelog;
 using DetectWanIntUtils;
 
 namespace Wananc
@@ -453,7 +452,7 @@ namespace Wananc
         {
             if (this.Disableradiobtn.Checked)
             {
-                Wantracelog.Wantracelog.LogEntry("Disable PIN change");
+                Wantracelog.LogEntry("Disable PIN change");
                 // An empty new PIN is how the caller can tell the disable request from a change;
                 // only the current PIN is returned.
                 m_NewPin = "";
@@ -469,7 +468,7 @@ namespace Wananc
                 {
                     String message = StringResAccess.GetString("PinsDontMatchString");
                     String title = StringResAccess.GetString("AppTitleLong");
-                    Wantracelog.Wantracelog.LogEntry("new PINs do not match");
+                    Wantracelog.LogEntry("new PINs do not match");
                     MessageBox.Show(message, title, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     this.txtNewPin.Text = "";
                     this.txtUnblockPin.Text = "";
@@ -477,7 +476,7 @@ namespace Wananc
                 }
                 else
                 {
-                    Wantracelog.Wantracelog.LogEntry("PIN change enabled");
+                    Wantracelog.LogEntry("PIN change enabled");
                     // In SIM_Unblock mode the first box holds the unblocking code, so
                     // GetCurrentPin returns that code rather than a PIN.
                     m_NewPin = txtNewPin.Text;

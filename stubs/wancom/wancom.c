@@ -325,8 +325,8 @@ static void fill_card(struct link *l, WC_CARD_INFO *ci)
     ci->nPRLVersion = card.prl;
     ci->nActivationState = card.activated;
     if (!ci->nIsGSM) {
-        ci->nESN = 0x8012ab34;
-        put(ci->strESN, 80, "8012AB34");
+        ci->nESN = 0x5a12ab34;
+        put(ci->strESN, 80, "5A12AB34");
         ci->nHomeSID = 4139;
         ci->nHomeNID = 65535;
         put(ci->strPhoneNumber, 80, "5550100");

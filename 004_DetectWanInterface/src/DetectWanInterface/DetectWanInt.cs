@@ -60,7 +60,38 @@ namespace DetectWanInterface
         SimFailure = Failure,
         ERROR = Failure,
         UNLOCKED_SECUREMODE = PinDisabled,
-        LOCKED_SECUREMODE = PinEnabledVerified
+        LOCKED_SECUREMODE = PinEnabledVerified,
+
+        // 010's spellings
+        OK = Ok,
+        READY = Ok,
+        SIM_READY = Ok,
+        NOT_PRESENT = NotInserted,
+        SIM_NOT_PRESENT = NotInserted,
+        WC_SIM_NOT_IMPLEMENTED = NotInserted,
+        REMOVED = Removed,
+        SIM_UNKNOWN = Unknown,
+        WCSIM_NOT_READY = Unknown,
+        WC_SIM_NOT_CHECKED = Unknown,
+        SIM_ERROR = Failure,
+        WC_SIM_ERROR_SIM_FAULT = Failure,
+        LOCKED = Locked,
+        SIM_LOCKED = Locked,
+        WC_SIM_ERROR_SIM_LOCKED = Locked,
+        PIN1Blocked = Pin1Blocked,
+        BLOCKED = Pin1Blocked,
+        SIM_BLOCKED = Pin1Blocked,
+        WC_SIM_ERROR_SIM_BLOCKED = Pin1Blocked,
+        PIN1Rejected = Pin1Rejected,
+        WC_SIM_CHECKED_PASSWORD_NEEDED = Pin1Rejected,
+        MEPLocked = MepLocked,
+        WC_SIM_LOCKED_FOR_OP = MepLocked,
+        ERROR_NW_REJECT = NetworkReject,
+        SIM_NETWORK_REJECTED = NetworkReject,
+        WC_SIM_ERROR_HOME_ROAMING_ISSUE = NetworkReject,
+        ERROR_SIMIO = 15,
+        SIM_HW_DISABLED = 16,
+        SIM_LOADING = 17
     }
     /// <summary>
     /// The numbers are explicit and have gaps: CDMA carriers are below 100, and GSM carriers start
@@ -121,7 +152,13 @@ namespace DetectWanInterface
         PRT_TMN = 214,
         ZAF_MOM = 215,
         SWD_TLSRA = 216,
-        HK = 217
+        HK = 217,
+
+        // 010's spellings
+        CARRIER_OTHER = WAN_CARRIER_UNSUPPORTED,
+        CARRIER_DALRADEX_WIRELESS = WAN_CARRIER_DALRADEX,
+        CARRIER_ID_DALRADEX = WAN_CARRIER_DALRADEX,
+        CID_DALRADEX = WAN_CARRIER_DALRADEX
     }
 
     /// <summary>
@@ -247,7 +284,11 @@ namespace DetectWanInterface
         WC_SIM_NOT_PRESENT = WC_SIM_NOT_INSERTED,
         WC_NETWORK_LOCKED = WC_SIM_NETWORK_REJECT,
         WC_CANNOT_GET_CURRENT_SIMLOCK_STATE = WC_SIM_UNKNOWN,
-        WC_SIM_INVALID = WC_SIM_UNKNOWN
+        WC_SIM_INVALID = WC_SIM_UNKNOWN,
+
+        // 010's spellings
+        SUCCESS = WC_SUCCESS,
+        WCRC_SUCCESS = WC_SUCCESS
     }
 
     public enum WC_WIMAX_CALLBACK_EVENTS
@@ -300,7 +341,21 @@ namespace DetectWanInterface
         WC_MODE_GPRS = WC_GSM_GPRS,
         WC_MODE_EDGE = WC_GSM_EDGE,
         WC_MODE_UMTS = WC_GSM_UMTS,
-        WC_MODE_GSM_COMPACT = 0x16
+        WC_MODE_GSM_COMPACT = 0x16,
+
+        // 010's spellings
+        WC_COVERAGE_UNKNOWN = WC_NETWORK_COVERAGE_UNKNOWN,
+        WC_CDMA_1XRTT = WC_CDMA,
+        WC_CDMA_1XEVDO = WC_CDMA_1X,
+        WC_PREF_1XEVDO = WC_CDMA_EVDO,
+        WC_PREF_1XEVDO_REV0 = WC_CDMA_EVDO_REV_A,
+        WC_PREF_1XEVDO_REV1 = WC_CDMA_EVDO_REV_B,
+        MMDL_GSM_COVERAGE_GSM = WC_GSM,
+        MMDL_GSM_COVERAGE_GPRS = WC_GSM_GPRS,
+        MMDL_GSM_COVERAGE_EDGE = WC_GSM_EDGE,
+        MMDL_GSM_COVERAGE_HSDPA = WC_GSM_HSDPA,
+        MMDL_GSM_COVERAGE_HSPA = WC_GSM_HSPA,
+        MMDL_GSM_COVERAGE_UMTS = WC_GSM_UMTS
     }
 
     public enum WC_RoamingState
@@ -309,7 +364,13 @@ namespace DetectWanInterface
         WC_Roaming,
         WC_ROAM_STATE_UNKNOWN,
         HomeNetwork = WC_Home,
-        Roaming = WC_Roaming
+        Roaming = WC_Roaming,
+
+        // 010's spellings
+        WC_HOME = WC_Home,
+        WC_HOME_ONLY = WC_Home,
+        WC_ROAM = WC_Roaming,
+        WC_ROAM_INTL_OK = WC_Roaming
     }
 
     public enum WC_AUTH_TYPE
@@ -344,7 +405,12 @@ namespace DetectWanInterface
 
         // 002's and 006's spellings
         WC_ACTIVATION_STATE_NOT_ACTIVATED = WC_NOT_ACTIVATED,
-        WC_OTHER_ERROR = WC_ACTIVATION_UNKNOWN
+        WC_OTHER_ERROR = WC_ACTIVATION_UNKNOWN,
+
+        // 010's spellings
+        NotActivated = WC_NOT_ACTIVATED,
+        Activated = WC_ACTIVATED,
+        WAS_Activating = WC_ACTIVATION_CONNECTING
     }
 
     public enum WC_ConnectionState
@@ -366,7 +432,26 @@ namespace DetectWanInterface
 
         // 002's and 006's spellings
         WIRELESS_WAN_CONNECTION_STATE_UNKNOWN = WC_STATE_UNKNOWN,
-        DISCONNECTED = WC_NOT_CONNECTED
+        DISCONNECTED = WC_NOT_CONNECTED,
+
+        // 010's spellings
+        NotConnected = WC_NOT_CONNECTED,
+        WC_IDLE = WC_NOT_CONNECTED,
+        Connected = WC_CONNECTED,
+        Unknown = WC_STATE_UNKNOWN,
+        ConnectedIdle = WC_CONNECTED_IDLE,
+        WC_DORMANT = WC_CONNECTED_IDLE,
+        Connecting = WC_CONNECTING,
+        Disconnecting = WC_DISCONNECTING,
+        Busy = WC_STATE_BUSY,
+        Ready = WC_READY,
+        Scanning = WC_SCANNING,
+        ConnectedLocaline = WC_CONNECTED_LOCAL,
+        WC_CONNECTED_LIMITED = WC_CONNECTED_LOCAL,
+        OTAStarted = WC_OTA_STARTED,
+        OTAProgrammed = WC_OTA_PROGRAMED,
+        OTAEnded = WC_OTA_ENDED,
+        OTAFailed = WC_OTA_FAILED
     }
 
     /// <summary>
@@ -392,7 +477,16 @@ namespace DetectWanInterface
         NORMAL,
         SIM_ENTRY_ERROR,
         PUK_ENTRY_ERROR,
-        SIM_CHANGE_ERROR
+        SIM_CHANGE_ERROR,
+
+        // 010's spellings
+        UINONE = NORMAL,
+        Error_InvalidPinMessage = SIM_ENTRY_ERROR,
+        UIPINPUKERROR = PUK_ENTRY_ERROR,
+        Error_PinChangeFailure = SIM_CHANGE_ERROR,
+        UISIMSECURITYMODE = SIM_CHANGE_ERROR,
+        Error_SIMNotBlocked = 4,
+        SimPinEntry_Darken = 5
     }
 
     //
