@@ -25,6 +25,11 @@ for p in "${PROJECTS[@]}"; do
   dotnet build "$p" -nologo -v q -clp:ErrorsOnly
 done
 
+# What Windows and the installer keep in the registry for the programs in bin/: the install folder
+# (HKLM SOFTWARE\Evritra\MobileBroadbandConnect Path) and the user's Local AppData shell folder.
+mkdir -p "$HOME/.local/share"
+(cd bin && csharp -e 'Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Evritra\MobileBroadbandConnect", "Path", System.Environment.CurrentDirectory + "/"); Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\Microsoft\Windows\CurrentVersion\Explorer\Shell Folders", "Local AppData", System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData));')
+
 if [ "${1:-}" = "test" ]; then
   dotnet build tests/Wananc.Tests/Wananc.Tests.csproj -nologo -v q -clp:ErrorsOnly
   runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"

@@ -643,7 +643,7 @@ namespace Evritra.MobileBroadband
                     {
                         gsmDetails.SimId = WanConfiguration.Iccid;
                     }
-                    else if (WanConfiguration.CarrierId == DetectWanInterface.CarrierType.Koodo)
+                    else if (WanConfiguration.CarrierId == DetectWanInterface.WanCarrierId.Koodo)
                     {
                         gsmDetails.SimId = "Not Available";
                         gsmDetails.SubscriberId = "Not Available";

@@ -91,7 +91,42 @@ namespace DetectWanInterface
         WC_SIM_ERROR_HOME_ROAMING_ISSUE = NetworkReject,
         ERROR_SIMIO = 15,
         SIM_HW_DISABLED = 16,
-        SIM_LOADING = 17
+        SIM_LOADING = 17,
+
+        // 008's spellings
+        Ready = Ok,
+        SIM_STATUS_READY = Ok,
+        Absent = NotInserted,
+        NoSimCard = NotInserted,
+        SIM_ABSENT = NotInserted,
+        SIM_NOT_INSERTED = NotInserted,
+        SIM_STATUS_UNKNOWN = Unknown,
+        Error = Failure,
+        SimCardError = Failure,
+        SIM_STATUS_ERROR = Failure,
+        SIM_INVALID = Failure,
+        LockedWaitingForPin = Locked,
+        SIM_STATUS_LOCKED = Locked,
+        LockedBlocked = Pin1Blocked,
+        SIM_STATUS_BLOCKED = Pin1Blocked,
+        SimVerifyError = Pin1Rejected,
+        ReadyKeys = MepLocked,
+        PeristentLockActive = MepLocked,
+        SIM_INVALIDATED = NetworkReject,
+        // 008 numbers its states that can be read (Ready 0, SimLocked 12, NetworkSimLocked 13,
+        // PinDisabled 14): with PinDisabled 13 here, its 12 to 14 are the three below.
+        NotInitialized = PinNotInitialized,
+        SimLocked = PinNotInitialized,
+        SIM_STATUS_PIN_ENABLE = PinNotInitialized,
+        Usable = PinDisabled,
+        SIM_STATUS_PIN_DISABLE = PinDisabled,
+        Initialized = PinEnabledVerified,
+        PinVerified = PinEnabledVerified,
+        NetworkSimLocked = PinEnabledVerified,
+        SIM_STATUS_PIN_VERIFIED = PinEnabledVerified,
+        RadioOff = SIM_HW_DISABLED,
+        Initializing = SIM_LOADING,
+        NoImsi = 18
     }
     /// <summary>
     /// The numbers are explicit and have gaps: CDMA carriers are below 100, and GSM carriers start
@@ -410,7 +445,25 @@ namespace DetectWanInterface
         // 010's spellings
         NotActivated = WC_NOT_ACTIVATED,
         Activated = WC_ACTIVATED,
-        WAS_Activating = WC_ACTIVATION_CONNECTING
+        WAS_Activating = WC_ACTIVATION_CONNECTING,
+
+        // 008's spellings
+        WC_ACTIVATION_STATE_UNKNOWN = WC_ACTIVATION_UNKNOWN,
+        ActivatedUnkn = WC_ACTIVATION_UNKNOWN,
+        ActivatedIndRcvd = WC_ACTIVATED_MAYBE,
+        UserIndActivated = WC_USER_INDICATED_ACTIVATED,
+        SecurityCodeAccepted = WC_RESERVED,
+        Connecting = WC_ACTIVATION_CONNECTING,
+        Connected = WC_ACTIVATION_CONNECTED,
+        SecurityAuthenticated = WC_OTASP_SECURITY_AUTHENTICATED,
+        NAMDownloaded = WC_OTASP_NAM_DOWNLOADED,
+        MDNDownloaded = WC_OTASP_MDN_DOWNLOADED,
+        IMSIDownloaded = WC_OTASP_IMSI_DOWNLOADED,
+        PRLDownloaded = WC_OTASP_PRL_DOWNLOADED,
+        SPCDownloaded = WC_OTASP_SPC_DOWNLOADED,
+        SettingsCommitted = WC_OTASP_SETTINGS_COMMITTED,
+        Uninitialized = WC_NOT_FOUND,
+        ActivatedCommitted = 17
     }
 
     public enum WC_ConnectionState

@@ -56,6 +56,44 @@ namespace DetectWanInterface
         WHW_WP7501_QC8280 = 121,
         WHI_HL7565 = 122,
         VMAL_QUALCOMM_ULTIMATE_USB_CDMA_DIVERSITY_2_WATT_HARDWARE_ID = 123,
+
+        // 008's spellings
+        READ_ERROR = WanHWReadError,
+        Error = WanHWReadError,
+        Invalid = WanHWReadError,
+        NONE = WanHWNone,
+        NotPresent = WanHWNone,
+        UNKNOWN = WanHWUnknown,
+        QUALCOMM_QDL9202 = WanHWQualcommQdl9202,
+        Ericsson_F3507G = WanHWEricssonF3507G,
+        QUALCOMM_QDL9205 = WanHWQualcommQdl9205,
+        ERICSSON_F3507GW = WanHWEricssonF3607GW,
+        WIRELESS_DISABLED = WanHWEricssonF3607GWVodafone,   // 008 names it as the F3x07gw, like 110
+        ERICSSON_F5521GW = WanHWEricssonF5521GW,
+        QUALCOMM_QDL9013 = WanHWQualcommQdl9013,
+        ERICSSON_H5321GW = WanHWEricssonH5321GW,
+        Ericsson_H5321GW = WanHWEricssonH5321GW,
+        QUALCOMM_MC7750 = WanHWQualcommMC7750,
+        QUALCOMM_MC7700 = WanHWQualcommMC7700,
+        ERICSSON_N5321GW = WanHWEricssonN5321GW,
+        QUALCOMM_QDL901F = WanHWQualcommQdl901F,
+        INTEL_EM7345 = WanHWIntelEM7345,
+        EM7345 = WanHWIntelEM7345,
+        Gobi4KDalradex = 124,
+        Gobi4KATT = 125,
+        Gobi5K = 126,
+        GobiEvritra4200 = 127,
+        Evritra824 = 128,
+        GeneralFiHsUsb = 129,
+        GeneralFiUsb = 130,
+        PrivateHardwareId = 131,
+        PrivateHardwareFve = 132,
+        PrivateHardwareFane = 133,
+        PrivateHardwareFeb = 134,
+        PrivateHardwareF3q = 135,
+        Novatel_U620L = 136,
+        Novatel_U678L = 137,
+        Pantech_U830 = 138,
     }
 
     /// <summary>
@@ -94,5 +132,21 @@ namespace DetectWanInterface
         EvritraMobileAccess = 208,
         TMobile = 209,
         Test = 301,
+
+        // 008's spellings
+        None = Unknown,
+        DefaultCarrierId = Unknown,
+        WAN_CARRIER_ID_NONE = Unknown,
+        NotGsmCdma = Unsupported,              // carrier 1, the "Other" provider of the data file
+        UndeterminedCarrierId = Unsupported,
+        WAN_CARRIER_ID_OTHER = Unsupported,
+        ATT = Singular,
+        ActivateATT = Singular,
+        ActivateSprint = Sprint,
+        EvritraMobileAccessCarrierId = EvritraMobileAccess,
+        EvdoUnlocked = 6,
+        UsCellularCorporation = 7,
+        GcfDocomo = 218,
+        Koodo = 219,
     }
 }
