@@ -12,6 +12,7 @@ PROJECTS=(
   stubs/DetwanHw/DetwanHw.csproj
   001_Wananc/CreateWin7WanProfile.csproj
   010_Wananc/Wananc.csproj
+  008_EvritraMobileBroadband/EvritraMobileBroadband.csproj
 )
 
 mkdir -p bin

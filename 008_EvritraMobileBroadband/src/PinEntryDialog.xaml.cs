@@ -14,10 +14,6 @@ namespace Evritra.MobileBroadband
     /// </summary>
     public sealed partial class PinEntryDialog : Window
     {
-        private const int MinimumPinLength = 4;
-        private const int MaximumPinLength = 8;
-        private const int PukLength = 8;
-
         public PinEntryDialogMode DisplayMode { get; set; }
 
         public int RetriesRemaining { get; set; }
@@ -25,7 +21,7 @@ namespace Evritra.MobileBroadband
         public string PinError { get; set; }
 
         /// <summary>
-        /// Stays Cancel unless the user accepts entries that pass the checks.
+        /// Stays Cancel unless the user presses OK.
         /// </summary>
         public PinEntryDialogButton ButtonPressed { get; private set; }
 
@@ -94,7 +90,6 @@ namespace Evritra.MobileBroadband
                 CurrentPinLabel.Content = StringResAccess.GetString(currentLabel);
                 NewPinLabel.Content = StringResAccess.GetString(
                     DisplayMode == PinEntryDialogMode.SetPin ? "IDS_PIN_LABEL" : "IDS_NEW_PIN_LABEL");
-                ConfirmPinLabel.Content = StringResAccess.GetString("IDS_CONFIRM_PIN_LABEL");
 
                 Visibility current = AsksCurrentPin ? Visibility.Visible : Visibility.Collapsed;
                 Visibility newPin = AsksNewPin ? Visibility.Visible : Visibility.Collapsed;
@@ -102,8 +97,6 @@ namespace Evritra.MobileBroadband
                 CurrentPinBox.Visibility = current;
                 NewPinLabel.Visibility = newPin;
                 NewPinBox.Visibility = newPin;
-                ConfirmPinLabel.Visibility = newPin;
-                ConfirmPinBox.Visibility = newPin;
 
                 if (RetriesRemaining > 0)
                 {
@@ -133,54 +126,10 @@ namespace Evritra.MobileBroadband
 
         private void OkButton_Click(object sender, RoutedEventArgs e)
         {
-            try
-            {
-                string current = CurrentPinBox.Password;
-                string newPin = NewPinBox.Password;
-                string error = null;
-
-                if (AsksCurrentPin)
-                {
-                    if (DisplayMode == PinEntryDialogMode.SimBlocked)
-                    {
-                        if (!IsDigits(current, PukLength, PukLength))
-                        {
-                            error = "IDS_PUK_FORMAT";
-                        }
-                    }
-                    else if (!IsDigits(current, MinimumPinLength, MaximumPinLength))
-                    {
-                        error = "IDS_PIN_FORMAT";
-                    }
-                }
-                if (error == null && AsksNewPin)
-                {
-                    if (!IsDigits(newPin, MinimumPinLength, MaximumPinLength))
-                    {
-                        error = "IDS_PIN_FORMAT";
-                    }
-                    else if (newPin != ConfirmPinBox.Password)
-                    {
-                        error = "IDS_PIN_MISMATCH";
-                    }
-                }
-
-                if (error != null)
-                {
-                    ShowError(StringResAccess.GetString(error));
-                }
-                else
-                {
-                    CurrentPin = AsksCurrentPin ? current : "";
-                    NewPin = AsksNewPin ? newPin : "";
-                    ButtonPressed = PinEntryDialogButton.Ok;
-                    DialogResult = true;
-                }
-            }
-            catch (Exception ex)
-            {
-                CLog.writeException("Unhandled exception", HokusaiLogInfo.MethodName(), ex);
-            }
+            CurrentPin = AsksCurrentPin ? CurrentPinBox.Password : "";
+            NewPin = AsksNewPin ? NewPinBox.Password : "";
+            ButtonPressed = PinEntryDialogButton.Ok;
+            DialogResult = true;
         }
 
         private void CancelButton_Click(object sender, RoutedEventArgs e)
@@ -193,22 +142,6 @@ namespace Evritra.MobileBroadband
         {
             ErrorText.Text = text ?? "";
             ErrorText.Visibility = String.IsNullOrEmpty(text) ? Visibility.Collapsed : Visibility.Visible;
-        }
-
-        private static bool IsDigits(string text, int minimumLength, int maximumLength)
-        {
-            if (text == null || text.Length < minimumLength || text.Length > maximumLength)
-            {
-                return false;
-            }
-            foreach (char c in text)
-            {
-                if (c < '0' || c > '9')
-                {
-                    return false;
-                }
-            }
-            return true;
         }
     }
 }

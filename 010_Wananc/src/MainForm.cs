@@ -329,6 +329,8 @@ namespace Wananc
             m_panelConnect.WanGSMState = m_WanIsGSM;
             m_panelConnect.UpdateCarrierInfo(m_Wanspd, m_HardwareCarrierID, m_ActivationState);
             m_panelConnect.panelConnect_InitializeCompleted();
+
+            RenewSupportPanel();
         }
 
         /// <summary>
@@ -389,6 +391,7 @@ namespace Wananc
                 m_panelSignup.UpdateDisplayedCarrierInfo(m_Wanspd, m_DisplayedCarrierID, m_DisplayedGSMState, m_bSysInitCompleted);
                 m_panelActivate.UpdateCarrierInfo(m_Wanspd, m_DisplayedCarrierID, m_DisplayedGSMState);
                 m_panelConnect.UpdateCarrierInfo(m_Wanspd, m_DisplayedCarrierID, m_ActivationState);
+                RenewSupportPanel();
             }
             catch (Exception ex)
             {
@@ -467,13 +470,32 @@ namespace Wananc
             page.BackColor = Wananc_common.GetBackgroundSolidColor();
             for (int i = 0; i < panels.Length; i++)
             {
-                panels[i].Tag = tags[i];
-                panels[i].TabTitle = StringResAccess.GetString(titleKeys[i]);
-                panels[i].Dock = DockStyle.Fill;
-                panels[i].Visible = false;
-                page.Controls.Add(panels[i]);
+                AddPanel(page, panels[i], tags[i], titleKeys[i]);
             }
             tabMain.TabPages.Add(page);
+        }
+
+        private static void AddPanel(WanLiteTabPage page, WanLitePanel panel, string tag, string titleKey)
+        {
+            panel.Tag = tag;
+            panel.TabTitle = StringResAccess.GetString(titleKey);
+            panel.Dock = DockStyle.Fill;
+            panel.Visible = false;
+            page.Controls.Add(panel);
+        }
+
+        /// <summary>
+        /// panelSupport takes its provider data only when it is made: make it anew for the
+        /// provider now shown.
+        /// </summary>
+        private void RenewSupportPanel()
+        {
+            m_tabSupport.Controls.Remove(m_panelSupport);
+            m_panelSupport.Dispose();
+            m_panelSupport = new panelSupport(m_rmImages, m_Wanspd, m_WanInterface, this);
+            m_panelSupport.SignupOnly = m_bSignupOnly;
+            AddPanel(m_tabSupport, m_panelSupport, "SUPPORT", "IDS_TAB_SUPPORT");
+            m_tabSupport.ShowPanel("SUPPORT");
         }
 
         private void InitializeComponent()

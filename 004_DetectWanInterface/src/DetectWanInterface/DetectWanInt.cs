@@ -109,7 +109,7 @@ namespace DetectWanInterface
         SIM_STATUS_LOCKED = Locked,
         LockedBlocked = Pin1Blocked,
         SIM_STATUS_BLOCKED = Pin1Blocked,
-        SimVerifyError = Pin1Rejected,
+        SimVerifyError = Pin1Blocked,          // 008's simulator sets it when the PIN tries run out
         ReadyKeys = MepLocked,
         PeristentLockActive = MepLocked,
         SIM_INVALIDATED = NetworkReject,

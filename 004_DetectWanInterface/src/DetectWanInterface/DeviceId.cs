@@ -68,7 +68,7 @@ namespace DetectWanInterface
         Ericsson_F3507G = WanHWEricssonF3507G,
         QUALCOMM_QDL9205 = WanHWQualcommQdl9205,
         ERICSSON_F3507GW = WanHWEricssonF3607GW,
-        WIRELESS_DISABLED = WanHWEricssonF3607GWVodafone,   // 008 names it as the F3x07gw, like 110
+        WIRELESS_DISABLED = WanHWEricssonF3607GWVodafone,   // 008 shows it under ERICSSON_F3507GW's name: the other F3607gw
         ERICSSON_F5521GW = WanHWEricssonF5521GW,
         QUALCOMM_QDL9013 = WanHWQualcommQdl9013,
         ERICSSON_H5321GW = WanHWEricssonH5321GW,
