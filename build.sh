@@ -10,6 +10,7 @@ PROJECTS=(
   003_LMBCHelper/LMBCHelper.csproj
   009_UserShortcutCreator/UserShortcutCreator.csproj
   stubs/DetwanHw/DetwanHw.csproj
+  stubs/CarrierSignupPlugin/CarrierSignupPlugin.csproj
   001_Wananc/CreateWin7WanProfile.csproj
   010_Wananc/Wananc.csproj
   008_EvritraMobileBroadband/EvritraMobileBroadband.csproj
@@ -27,9 +28,15 @@ for p in "${PROJECTS[@]}"; do
 done
 
 # What Windows and the installer keep in the registry for the programs in bin/: the install folder
-# (HKLM SOFTWARE\Evritra\MobileBroadbandConnect Path) and the user's Local AppData shell folder.
-mkdir -p "$HOME/.local/share"
-(cd bin && csharp -e 'Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Evritra\MobileBroadbandConnect", "Path", System.Environment.CurrentDirectory + "/"); Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\Microsoft\Windows\CurrentVersion\Explorer\Shell Folders", "Local AppData", System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData));')
+# and version (HKLM SOFTWARE\Evritra\MobileBroadbandConnect Path, Version) and the user's Local AppData and
+# Desktop shell folders.
+mkdir -p "$HOME/.local/share" "$HOME/Desktop"
+(cd bin && csharp -e 'Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Evritra\MobileBroadbandConnect", "Path", System.Environment.CurrentDirectory + "/"); Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Evritra\MobileBroadbandConnect", "Version", "3.0.0.0"); Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\Microsoft\Windows\CurrentVersion\Explorer\Shell Folders", "Local AppData", System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData)); Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\Microsoft\Windows\CurrentVersion\Explorer\Shell Folders", "Desktop", System.Environment.GetFolderPath(System.Environment.SpecialFolder.DesktopDirectory));')
+# The card's network adapter (the card stand-in's hardware id 106), whose state wananc.exe checks
+# once the card says it is connected: here this machine's default-route interface. And the carrier
+# sign-up plug-in that DetectWanIF starts after a connect: its stand-in, CarrierSignupPlugin.exe.
+adapter="$(awk '$2 == "00000000" { print $1; exit }' /proc/net/route 2>/dev/null || true)"
+(cd bin && WAN_ADAPTER="$adapter" csharp -r:DetectWanInterface.dll -e 'string k = @"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Control\Class\{4D36E972-E325-11CE-BFC1-08002bE10318}\0000"; Microsoft.Win32.Registry.SetValue(k, "ComponentId", @"usb\vid_05c6&pid_9202&mi_00"); Microsoft.Win32.Registry.SetValue(k, "NetCfgInstanceId", System.Environment.GetEnvironmentVariable("WAN_ADAPTER") ?? ""); Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\" + DetectWanInterface.DetectWanIF.REG_KEY_DALRADEX_PLGIN_PATH, DetectWanInterface.DetectWanIF.REG_VALUE_DALRADEX_PLGIN_PATH, System.Environment.CurrentDirectory + "/CarrierSignupPlugin.exe");')
 
 if [ "${1:-}" = "test" ]; then
   dotnet build tests/Wananc.Tests/Wananc.Tests.csproj -nologo -v q -clp:ErrorsOnly

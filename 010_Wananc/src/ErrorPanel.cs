@@ -604,10 +604,10 @@ namespace Wananc
               false),
 
             new ERRORTABLE(WanReturnCode.WC_NOT_IN_CONTROL, System.Drawing.SystemIcons.Exclamation, 
-              "WC_NotInControl_MsgString", "", "" ,"",
+              "WC_NotInControl_MsgString", "", "IDS_WC_SIMSTATUS_OK" ,"",
               new ERRORTABLE.fLinkPressed(ThirdPartyCMFoundCallback),
-              USERCONTROLS.SHOW_NONE,
-              false),
+              USERCONTROLS.SHOW_BUTTON,
+              true),
 
             new ERRORTABLE(WanReturnCode.WC_RETRY, System.Drawing.SystemIcons.Exclamation, 
               "WC_Retry_MsgString", "", "" ,"",

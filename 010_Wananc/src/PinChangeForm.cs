@@ -562,7 +562,8 @@ namespace Wananc
                     this.buttonOK.Enabled = false;
                 }
             }
-            else if (this.txtUnblockPin.Text.Length < 8 && this.txtUnblockPin.Visible ||
+            // The first box holds the 8-digit unblocking code only when unblocking; else the 4-to-8-digit PIN.
+            else if (this.txtUnblockPin.Text.Length < ((m_ChangeRequest == SimPrompt.PIN_REQUEST_MODE.SIM_Unblock) ? 8 : 4) && this.txtUnblockPin.Visible ||
                 this.txtNewPin.Text.Length < 4 && this.txtNewPin.Visible ||
                 this.txtVerifyPin.Text.Length < 4 && this.txtVerifyPin.Visible)
             {

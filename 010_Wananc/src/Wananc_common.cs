@@ -253,6 +253,7 @@ namespace Wananc
             if (connectState == WC_ConnectionState.NotConnected)
             {
                 WanHardwareId hwID = WanHardwareId.Unknown;
+                WanGetHwID(wanIntf, out hwID);
                 int i = 0;
                 string[] deviceIds = new string[5];
                 for (i = 0; i < 5; i++)

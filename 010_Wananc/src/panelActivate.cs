@@ -211,8 +211,15 @@ namespace Wananc
                 lblSignup.AccessibleName = lblSignup.Text;
                 lblSignup.BringToFront();
 
+                // Load and each update make a new one for its place: drop the one there before.
+                if (m_Signupmethods != null)
+                {
+                    this.Controls.Remove(m_Signupmethods);
+                    m_Signupmethods.Dispose();
+                }
                 m_Signupmethods = new SignupMethodsControl(m_rmImages, m_Wanspd, m_WanInterface, m_MainForm);
 				m_Signupmethods.Location = new Point(pnlMethodsLoc.Location.X ,pnlMethodsLoc.Location.Y );
+				this.Controls.Add(m_Signupmethods);
 				
                 if (m_Wanspd.ActivateButtonAssociation != null)
                 {

@@ -29,6 +29,7 @@ namespace Wananc
         private System.Windows.Forms.LinkLabel linkModifyProperties;
         private System.Windows.Forms.LinkLabel linkStatusDetails;
         private System.Windows.Forms.LinkLabel linkSignup;
+        private System.Windows.Forms.Timer m_UpdateTimer;
         /// <summary>
         /// The columns of listWanInfo: column 0 has zero width, column 1 holds the row label and
         /// column 2 holds the value.
@@ -51,6 +52,7 @@ namespace Wananc
         private DateTime m_BeginMakingConnectionTime;
         private TimeSpan m_connectTime;
         private DetectWanInterface.WC_ConnectionState m_WanNWConnectState;
+        private DetectWanInterface.WC_CONNECTION_STATUS m_wcConnStatus;
         private System.Windows.Forms.MethodInvoker m_UpdateTimerMi;
 
         bool m_bMinimizedToTray = false;
@@ -112,6 +114,8 @@ namespace Wananc
 
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
+            this.m_UpdateTimer = new System.Windows.Forms.Timer(this.components);
             this.lblMoreInfo = new System.Windows.Forms.Label();
             this.linkSpInfo = new System.Windows.Forms.LinkLabel();
             this.spLogo = new System.Windows.Forms.PictureBox();
@@ -268,6 +272,11 @@ namespace Wananc
             this.linkSignup.TabStop = true;
             this.linkSignup.Text = "linkSignup";
             this.linkSignup.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkSignup_LinkClicked);
+            // 
+            // m_UpdateTimer
+            // 
+            this.m_UpdateTimer.Interval = 1000;
+            this.m_UpdateTimer.Tick += new System.EventHandler(this.m_UpdateTimer_Tick);
             // 
             // panelConnect
             // 
@@ -486,12 +495,38 @@ namespace Wananc
 
         public void panelConnect_StartTimer()
         {
-            // none to do
+            m_UpdateTimer.Start();
         }
 
         public void panelConnect_KillTimer()
         {
-            // none to do
+            m_UpdateTimer.Stop();
+        }
+
+        //##############################################################
+        // Timer: read the card's state, then refresh the tab with it
+        //##############################################################
+        private void m_UpdateTimer_Tick(object sender, EventArgs e)
+        {
+            panelConnect_IsWanConnected();
+
+            if (m_WanInterface.DWIFWcGetConnectionStatus(out m_wcConnStatus) == DetectWanInterface.WCRETURN_CODE.WCRC_SUCCESS)
+            {
+                m_deviceState = (DetectWanInterface.WanReturnCode)m_wcConnStatus.nDeviceState;
+                m_coverageMode = m_wcConnStatus.nCoverageMode;
+                m_roamingMode = m_wcConnStatus.nRoamingMode;
+                m_wcSignalInfo = m_wcConnStatus.sSignalInfo;
+            }
+
+            // A connect from the button is over once the card has taken it up, or when it has not
+            // within WAN_CONNECT_TIMEOUT seconds.
+            if (m_bUserConnecting && ((m_WanNWConnectState != DetectWanInterface.WC_ConnectionState.WC_IDLE) ||
+                ((System.DateTime.Now - m_BeginMakingConnectionTime).TotalSeconds > WAN_CONNECT_TIMEOUT)))
+            {
+                m_bUserConnecting = false;
+            }
+
+            m_UpdateTimerMi();
         }
 
         //##############################################################
@@ -766,6 +801,8 @@ namespace Wananc
                                         //Remove System tray icon
                                         m_MainForm.MainForm_UpdateSystemTrayIcon(enumSYSTEM_TRAY_ICON_OPTIONS.REMOVE_ICON);
                                         m_MainForm.Show();
+                                        // restore back to taskbar if minimized
+                                        m_bMinimizedToTray = false;
                                     }
                                 }
                                 break;
@@ -802,10 +839,10 @@ namespace Wananc
 
             bool bSuccess = false;
 
-            int DataGood = 0;
-            int DataBad = 0;
+            int DataGood = Wananc_common.ConvertToKilobytes((int)m_wcConnStatus.nBytesReceived);
+            int DataBad = Wananc_common.ConvertToKilobytes((int)m_wcConnStatus.nBytesSent);
 
-            string sNetworkName = "";
+            string sNetworkName = Wananc_common.WanGetNetworkName(m_wcConnStatus);
 
             try
             {
@@ -1377,9 +1414,6 @@ namespace Wananc
                 m_WanNWConnectState = DetectWanInterface.WC_ConnectionState.WC_DISCONNECTING;
 
                 panelConnect_StartTimer();
-
-                // restore back to taskbar if minimized
-                m_bMinimizedToTray = false;
 
                 bSuccess = true;
             }

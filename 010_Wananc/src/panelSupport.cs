@@ -36,6 +36,9 @@ namespace Wananc
 		private RichTextBox lblEvritraSupport;
 		private Label lblVersion;
 		private WanLiteRichText lblVendorSupportRichText;
+		private LinkLabel linkStatusDetails;
+		private LinkLabel linkUpdateNwParam;
+		private LinkLabel linkChangeSimSecurity;
 
 		/// <summary>
 		/// Filled as an out value by every ReadSIMStatus call in linkChangeSimSecurity_LinkClicked.
@@ -121,6 +124,9 @@ namespace Wananc
                 lblVersion.Text = StringResAccess.GetString("VersionString") + " " + m_VersionString;
                 lblAppName.Text = StringResAccess.GetString("AppNameLong");
                 lblCopyright.Text = StringResAccess.GetString("CopyrightString");
+                linkStatusDetails.Text = StringResAccess.GetString("StatusDetailsString");
+                linkUpdateNwParam.Text = StringResAccess.GetString("UpdateNwParamString");
+                linkChangeSimSecurity.Text = StringResAccess.GetString("ChangeSimSecurityString");
                 bRetval = true;
             }
             catch (Exception ex)
@@ -317,6 +323,9 @@ namespace Wananc
             this.lblEvritraSupport = new System.Windows.Forms.RichTextBox();
             this.lblVersion = new System.Windows.Forms.Label();
             this.lblVendorSupportRichText = new WanLiteRichText();
+            this.linkStatusDetails = new System.Windows.Forms.LinkLabel();
+            this.linkUpdateNwParam = new System.Windows.Forms.LinkLabel();
+            this.linkChangeSimSecurity = new System.Windows.Forms.LinkLabel();
             ((System.ComponentModel.ISupportInitialize)(this.imageSP)).BeginInit();
             this.SuspendLayout();
             // 
@@ -420,6 +429,26 @@ namespace Wananc
             this.lblVendorSupportRichText.TabIndex = 0;
             this.lblVendorSupportRichText.Text = "";
             this.lblVendorSupportRichText.LinkClicked += new System.Windows.Forms.LinkClickedEventHandler(this.lblVendorSupportRichText_LinkClicked);
+            // 
+            // linkStatusDetails, linkUpdateNwParam, linkChangeSimSecurity
+            // 
+            LinkLabel[] tasks = { this.linkStatusDetails, this.linkUpdateNwParam, this.linkChangeSimSecurity };
+            string[] taskNames = { "linkStatusDetails", "linkUpdateNwParam", "linkChangeSimSecurity" };
+            for (int i = 0; i < tasks.Length; i++)
+            {
+                tasks[i].Anchor = System.Windows.Forms.AnchorStyles.Top;
+                tasks[i].AutoSize = true;
+                tasks[i].Font = new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+                tasks[i].Location = new System.Drawing.Point(418, 290 + (i * 24));
+                tasks[i].Name = taskNames[i];
+                tasks[i].TabIndex = 4 + i;
+                tasks[i].TabStop = true;
+                tasks[i].Text = taskNames[i];
+                this.Controls.Add(tasks[i]);
+            }
+            this.linkStatusDetails.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkStatusDetails_LinkClicked);
+            this.linkUpdateNwParam.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkUpdateNwParam_LinkClicked);
+            this.linkChangeSimSecurity.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkChangeSimSecurity_LinkClicked);
             // 
             // panelSupport
             // 

@@ -18,6 +18,7 @@
  *   WANCOM_CARRIER   carrier id [100 for GSM, 2 for CDMA]
  *   WANCOM_ACTIVATED 1 = activated [1]
  *   WANCOM_APN       the only APN the GSM network accepts; empty = any [empty]
+ *   WANCOM_SIGNAL    signal strength in percent; 0 = no coverage (no network, connect refused) [80]
  *   WANCOM_WIMAX     1 = a WiMAX radio is present too [0]
  *   WANCOM_PROFILE_LOG  file that WcCreateWindowsWwanProfile appends to [wancom-profiles.log]
  * WancomStandInReset() reads them again and starts a fresh card (for tests).
@@ -107,7 +108,7 @@ struct link {
 };
 
 static struct {
-    int loaded, gsm, carrier, mccmnc, activated, hwid;
+    int loaded, gsm, carrier, mccmnc, activated, hwid, signal;
     int sim, pin_enabled, pin_retries, puk_retries;
     char pin[64], puk[64], apn[128];
     int prl, fw_type, nic_mode, monitor_mode, prov_state, prov_failure;
@@ -138,6 +139,7 @@ static void load(void)
     card.gsm = env_int("WANCOM_GSM", 1) != 0;
     card.carrier = env_int("WANCOM_CARRIER", card.gsm ? 100 : 2);
     card.mccmnc = env_int("WANCOM_MCCMNC", 310990);
+    card.signal = env_int("WANCOM_SIGNAL", 80);
     card.activated = env_int("WANCOM_ACTIVATED", 1) ? ACTIVATED : NOT_ACTIVATED;
     card.wan.present = card.hwid != 0;
     card.wan.radio = !strcmp(radio, "off") ? RADIO_OFF : !strcmp(radio, "hwoff") ? RADIO_HW_OFF : RADIO_ON;
@@ -293,16 +295,16 @@ static void network_name(wchar16 *dst, size_t cap, struct link *l)
 
 static void fill_status(struct link *l, WC_CONNECTION_STATUS *st)
 {
-    int on = l->present && l->radio == RADIO_ON;
+    int on = l->present && l->radio == RADIO_ON && card.signal > 0;
     memset(st, 0, sizeof *st);
     st->nConnectionState = l->connected ? CONNECTED : NOT_CONNECTED;
     st->nDeviceState = ready_code(l);
     st->nRadioState = l->radio;
     st->nRoamingMode = 0;   /* home network */
     if (on) {
-        st->sSignalInfo.nSignalPerc = 80;
-        st->sSignalInfo.nSignalbar = 4;
-        st->sSignalInfo.nSignalDbm = -113 + 80 * 62 / 100;
+        st->sSignalInfo.nSignalPerc = card.signal;
+        st->sSignalInfo.nSignalbar = (card.signal + 19) / 20;
+        st->sSignalInfo.nSignalDbm = -113 + card.signal * 62 / 100;
         st->nCoverageMode = l == &card.wimax ? 0x20 : card.gsm ? 0x14 : 0x04;   /* WIMAX_1, GSM_HSPA, EVDO_REV_A */
         network_name(st->strNetworkName, 512, l);
     }
@@ -575,6 +577,8 @@ int WcConnect(WC_CONNECTION_SETTING *wcConnectSetting)
         return rc;
     if ((rc = sim_unlocked()))
         return rc;
+    if (card.signal <= 0)
+        return WC_WANCON_FAILED;   /* no coverage */
     if (card.gsm && card.apn[0] && !same(wcConnectSetting->strGsmApn, card.apn))
         return WC_WANCON_FAILED;   /* the network refuses the APN */
     card.wan.settings = *wcConnectSetting;

@@ -45,7 +45,8 @@ namespace Wananc.Tests
         public static void Card(params string[] settings)
         {
             foreach (string name in new[] { "WANCOM_HWID", "WANCOM_GSM", "WANCOM_RADIO", "WANCOM_SIM",
-                                            "WANCOM_MCCMNC", "WANCOM_CARRIER", "WANCOM_ACTIVATED", "WANCOM_APN" })
+                                            "WANCOM_MCCMNC", "WANCOM_CARRIER", "WANCOM_ACTIVATED", "WANCOM_APN",
+                                            "WANCOM_SIGNAL" })
             {
                 Environment.SetEnvironmentVariable(name, null);
             }
@@ -70,8 +71,9 @@ namespace Wananc.Tests
         }
 
         /// <summary>Makes MainForm as Program.Main makes it, shows it and waits for its device
-        /// start-up. Call on the UI thread; close the form when done.</summary>
-        public static MainForm StartMainForm()
+        /// start-up (setup, if given, runs before it is shown, as Program.Main's command line does).
+        /// Call on the UI thread; close the form when done.</summary>
+        public static MainForm StartMainForm(Action<MainForm> setup = null)
         {
             // The program's folder, where wanancsp.dat and wanancimgres.dll are (the test runner's
             // own folder is elsewhere).
@@ -80,9 +82,50 @@ namespace Wananc.Tests
             ResourceManager images = new ResourceManager("Wanancimgres", Assembly.LoadFrom("wanancimgres.dll"));
             MainForm form = new MainForm(new DetectWanIF(), images);
             form.SignupOnly = true;
+            if (setup != null) setup(form);
             form.Show();
             Pump(() => form.SysInitializationCompleted);
             return form;
+        }
+
+        /// <summary>Clicks the named control as a user does (a link's first link).</summary>
+        public static void Click(Control form, string name)
+        {
+            Control c = form.Controls.Find(name, true)[0];
+            LinkLabel link = c as LinkLabel;
+            string method = (link != null) ? "OnLinkClicked" : "OnClick";
+            object args = (link != null) ? (object)new LinkLabelLinkClickedEventArgs(link.Links[0]) : EventArgs.Empty;
+            c.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new[] { args });
+        }
+
+        /// <summary>Runs the trigger and answers the first window of type T it opens (a modal dialog or
+        /// message box, now or from a later timer tick): the answer reads it and closes it.</summary>
+        public static void Answer<T>(Action trigger, Action<T> answer) where T : Form
+        {
+            var before = new System.Collections.Generic.List<Form>();
+            foreach (Form f in Application.OpenForms) before.Add(f);
+            bool answered = false;
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
+            {
+                timer.Interval = 100;
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms)
+                    {
+                        if (f is T && f.Visible && !before.Contains(f) && !answered)
+                        {
+                            answered = true;
+                            timer.Stop();
+                            answer((T)f);
+                            break;
+                        }
+                    }
+                };
+                timer.Start();
+                trigger();
+                Pump(() => answered, 15);
+            }
+            if (!answered) throw new Exception("no " + typeof(T).Name + " opened");
         }
 
         /// <summary>The text of the named control, or null while it is hidden.</summary>
