@@ -597,41 +597,50 @@ int WcDisconnect(void)
     return WC_SUCCESS;
 }
 
-int WcGetConnectionStatus(WC_CONNECTION_STATUS *wcStatus)
+/* The status calls of the WWAN card and of the WiMAX radio: the same answers from either link. */
+static int present(struct link *l)
 {
-    ensure();
-    fill_status(&card.wan, wcStatus);
-    return card.wan.present ? WC_SUCCESS : WC_ERR_DEVICE_NOT_FOUND;
+    return l->present ? WC_SUCCESS : WC_ERR_DEVICE_NOT_FOUND;
 }
 
-int WcGetSignalStrength(WC_SIGNAL_INFO *wcSignalInfo)
+static int link_status(struct link *l, WC_CONNECTION_STATUS *wcStatus)
+{
+    ensure();
+    fill_status(l, wcStatus);
+    return present(l);
+}
+
+static int link_signal(struct link *l, WC_SIGNAL_INFO *wcSignalInfo)
 {
     WC_CONNECTION_STATUS st;
-    ensure();
-    fill_status(&card.wan, &st);
+    int rc = link_status(l, &st);
     *wcSignalInfo = st.sSignalInfo;
-    return card.wan.present ? WC_SUCCESS : WC_ERR_DEVICE_NOT_FOUND;
+    return rc;
 }
 
-int WcGetServiceCoverage(WC_COVERAGE_STATUS *sCoverageStatus)
+static int link_coverage(struct link *l, WC_COVERAGE_STATUS *sCoverageStatus)
 {
     WC_CONNECTION_STATUS st;
-    ensure();
-    fill_status(&card.wan, &st);
+    int rc = link_status(l, &st);
     memset(sCoverageStatus, 0, sizeof *sCoverageStatus);
     sCoverageStatus->nDeviceState = st.nDeviceState;
     sCoverageStatus->ncoverageMode = st.nCoverageMode;
     sCoverageStatus->nRoamingMode = st.nRoamingMode;
     memcpy(sCoverageStatus->szNetworkName, st.strNetworkName, sizeof st.strNetworkName);
-    return card.wan.present ? WC_SUCCESS : WC_ERR_DEVICE_NOT_FOUND;
+    return rc;
 }
 
-int WcGetWanProperties(WC_CARD_INFO *wcProperty)
+static int link_properties(struct link *l, WC_CARD_INFO *wcProperty)
 {
     ensure();
-    fill_card(&card.wan, wcProperty);
-    return card.wan.present ? WC_SUCCESS : WC_ERR_DEVICE_NOT_FOUND;
+    fill_card(l, wcProperty);
+    return present(l);
 }
+
+int WcGetConnectionStatus(WC_CONNECTION_STATUS *wcStatus) { return link_status(&card.wan, wcStatus); }
+int WcGetSignalStrength(WC_SIGNAL_INFO *wcSignalInfo) { return link_signal(&card.wan, wcSignalInfo); }
+int WcGetServiceCoverage(WC_COVERAGE_STATUS *sCoverageStatus) { return link_coverage(&card.wan, sCoverageStatus); }
+int WcGetWanProperties(WC_CARD_INFO *wcProperty) { return link_properties(&card.wan, wcProperty); }
 
 int WcGetDiagnosticsInfo(WC_DIAGNOSTIC_INFO *info)
 {
@@ -829,41 +838,10 @@ int WcWiMaxGetConnectState(int32_t *nConnectState)
     return card.wimax.present ? WC_SUCCESS : WC_ERR_DEVICE_NOT_FOUND;
 }
 
-int WcWiMaxGetConnectionStatus(WC_CONNECTION_STATUS *wcStatus)
-{
-    ensure();
-    fill_status(&card.wimax, wcStatus);
-    return card.wimax.present ? WC_SUCCESS : WC_ERR_DEVICE_NOT_FOUND;
-}
-
-int WcWiMaxGetSignalStrength(WC_SIGNAL_INFO *wcSignalInfo)
-{
-    WC_CONNECTION_STATUS st;
-    ensure();
-    fill_status(&card.wimax, &st);
-    *wcSignalInfo = st.sSignalInfo;
-    return card.wimax.present ? WC_SUCCESS : WC_ERR_DEVICE_NOT_FOUND;
-}
-
-int WcWiMaxGetServiceCoverage(WC_COVERAGE_STATUS *sCoverageStatus)
-{
-    WC_CONNECTION_STATUS st;
-    ensure();
-    fill_status(&card.wimax, &st);
-    memset(sCoverageStatus, 0, sizeof *sCoverageStatus);
-    sCoverageStatus->nDeviceState = st.nDeviceState;
-    sCoverageStatus->ncoverageMode = st.nCoverageMode;
-    sCoverageStatus->nRoamingMode = st.nRoamingMode;
-    memcpy(sCoverageStatus->szNetworkName, st.strNetworkName, sizeof st.strNetworkName);
-    return card.wimax.present ? WC_SUCCESS : WC_ERR_DEVICE_NOT_FOUND;
-}
-
-int WcWiMaxGetProperties(WC_CARD_INFO *wcProperty)
-{
-    ensure();
-    fill_card(&card.wimax, wcProperty);
-    return card.wimax.present ? WC_SUCCESS : WC_ERR_DEVICE_NOT_FOUND;
-}
+int WcWiMaxGetConnectionStatus(WC_CONNECTION_STATUS *wcStatus) { return link_status(&card.wimax, wcStatus); }
+int WcWiMaxGetSignalStrength(WC_SIGNAL_INFO *wcSignalInfo) { return link_signal(&card.wimax, wcSignalInfo); }
+int WcWiMaxGetServiceCoverage(WC_COVERAGE_STATUS *sCoverageStatus) { return link_coverage(&card.wimax, sCoverageStatus); }
+int WcWiMaxGetProperties(WC_CARD_INFO *wcProperty) { return link_properties(&card.wimax, wcProperty); }
 
 int WcWiMaxGetDiagnosticsInfo(WC_DIAGNOSTIC_INFO *info)
 {
