@@ -293,6 +293,12 @@ static void network_name(wchar16 *dst, size_t cap, struct link *l)
     put(dst, cap, name);
 }
 
+/* The answer of a call to a link: found, or no such device. */
+static int present(struct link *l)
+{
+    return l->present ? WC_SUCCESS : WC_ERR_DEVICE_NOT_FOUND;
+}
+
 static void fill_status(struct link *l, WC_CONNECTION_STATUS *st)
 {
     int on = l->present && l->radio == RADIO_ON && card.signal > 0;
@@ -397,21 +403,21 @@ int WcGetVendorID(int32_t *vendorid)
     case 115: *vendorid = 6; break;
     default: *vendorid = card.carrier >= 102 && card.carrier <= 114 ? 2 : 0; break;
     }
-    return card.wan.present ? WC_SUCCESS : WC_ERR_DEVICE_NOT_FOUND;
+    return present(&card.wan);
 }
 
 int WcIsGSM(int32_t *nIsGSM)
 {
     ensure();
     *nIsGSM = card.wan.present && card.gsm;
-    return card.wan.present ? WC_SUCCESS : WC_ERR_DEVICE_NOT_FOUND;
+    return present(&card.wan);
 }
 
 int WcGetCarrierID(int32_t *carrierid)
 {
     ensure();
     *carrierid = card.wan.present ? card.carrier : 0;
-    return card.wan.present ? WC_SUCCESS : WC_ERR_DEVICE_NOT_FOUND;
+    return present(&card.wan);
 }
 
 /* The card's driver runs on no Windows here. */
@@ -426,7 +432,7 @@ int WcGetRadioState(int32_t *nRadioState)
 {
     ensure();
     *nRadioState = card.wan.radio;
-    return card.wan.present ? WC_SUCCESS : WC_ERR_DEVICE_NOT_FOUND;
+    return present(&card.wan);
 }
 
 int WcSetRadioState(int32_t nRadioState)
@@ -598,11 +604,6 @@ int WcDisconnect(void)
 }
 
 /* The status calls of the WWAN card and of the WiMAX radio: the same answers from either link. */
-static int present(struct link *l)
-{
-    return l->present ? WC_SUCCESS : WC_ERR_DEVICE_NOT_FOUND;
-}
-
 static int link_status(struct link *l, WC_CONNECTION_STATUS *wcStatus)
 {
     ensure();
@@ -653,14 +654,14 @@ int WcGetDiagnosticsInfo(WC_DIAGNOSTIC_INFO *info)
     info->eSimStatus = sim;
     put(info->strBootVersion, 512, "1.0");
     put(info->strFirmwareBuildDate, 512, "2009-01-01");
-    return card.wan.present ? WC_SUCCESS : WC_ERR_DEVICE_NOT_FOUND;
+    return present(&card.wan);
 }
 
 int WcGetActivationState(int32_t *nActivationState)
 {
     ensure();
     *nActivationState = card.wan.present ? card.activated : 2;   /* activation unknown */
-    return card.wan.present ? WC_SUCCESS : WC_ERR_DEVICE_NOT_FOUND;
+    return present(&card.wan);
 }
 
 int WcGetPrlVersion(int32_t *pPrlVersion)
@@ -741,14 +742,14 @@ int WcSetWanMonitorMode(void)
 {
     ensure();
     card.monitor_mode = 1;
-    return card.wan.present ? WC_SUCCESS : WC_ERR_DEVICE_NOT_FOUND;
+    return present(&card.wan);
 }
 
 int WcResetWanMonitorMode(void)
 {
     ensure();
     card.monitor_mode = 0;
-    return card.wan.present ? WC_SUCCESS : WC_ERR_DEVICE_NOT_FOUND;
+    return present(&card.wan);
 }
 
 /* Records the Windows WWAN profile it is asked to create: one line in WANCOM_PROFILE_LOG. */
@@ -835,7 +836,7 @@ int WcWiMaxGetConnectState(int32_t *nConnectState)
 {
     ensure();
     *nConnectState = card.wimax.connected ? CONNECTED : NOT_CONNECTED;
-    return card.wimax.present ? WC_SUCCESS : WC_ERR_DEVICE_NOT_FOUND;
+    return present(&card.wimax);
 }
 
 int WcWiMaxGetConnectionStatus(WC_CONNECTION_STATUS *wcStatus) { return link_status(&card.wimax, wcStatus); }
@@ -852,21 +853,21 @@ int WcWiMaxGetDiagnosticsInfo(WC_DIAGNOSTIC_INFO *info)
     info->eSimStatus = 3;   /* no SIM on this radio */
     put(info->strBootVersion, 512, "1.0");
     put(info->strFirmwareBuildDate, 512, "2009-01-01");
-    return card.wimax.present ? WC_SUCCESS : WC_ERR_DEVICE_NOT_FOUND;
+    return present(&card.wimax);
 }
 
 int WcWiMaxGetActivationState(int32_t *nActivationState)
 {
     ensure();
     *nActivationState = card.wimax.present ? card.activated : 2;
-    return card.wimax.present ? WC_SUCCESS : WC_ERR_DEVICE_NOT_FOUND;
+    return present(&card.wimax);
 }
 
 int WcWiMaxGetRadioState(int32_t *nRadioState)
 {
     ensure();
     *nRadioState = card.wimax.radio;
-    return card.wimax.present ? WC_SUCCESS : WC_ERR_DEVICE_NOT_FOUND;
+    return present(&card.wimax);
 }
 
 int WcWiMaxSetRadioState(int32_t nRadioState)
