@@ -209,13 +209,13 @@ namespace Evritra.MobileBroadband
                     //set carrier type directly for these hardwares
                     IsCarrierGsm = true;
                 }
-                else if (value < DetectWanInterface.WanCarrierId.Sprint && value != DetectWanInterface.WanCarrierId.Unknown)
+                else if (value >= DetectWanInterface.WanCarrierId.Sprint && value < DetectWanInterface.WanCarrierId.GsmUnknown)
                 {
                     IsCarrierGsm = false;
                 }
                 else
                 {
-                    // Unknown and every id from Sprint upward end up as GSM.
+                    // Unknown, Unsupported and every id from GsmUnknown upward are GSM.
                     IsCarrierGsm = true;
                 }
             }

@@ -55,8 +55,7 @@ namespace Evritra.MobileBroadband
         //
         public bool EnteringPanel()
         {
-            // This is never set to true, so every caller gets false; the method only chooses the
-            // summary text.
+            // True once the summary text is set; false only when setting it throws.
             bool rtnValue = false;
 
             try
@@ -71,6 +70,7 @@ namespace Evritra.MobileBroadband
                 {
                     SummaryText.Text = StringResAccess.GetString("IDS_SUMMARY_TEXT");
                 }
+                rtnValue = true;
             }
             catch (Exception ex)
             {

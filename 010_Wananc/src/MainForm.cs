@@ -179,6 +179,7 @@ namespace Wananc
             try
             {
                 Wananc_common.InitializeDelay();
+                m_WanInterface.InitializeAPI();
                 m_ReadyResult = Wananc_common.WancardInitialize(m_WanInterface);
                 if (m_ReadyResult == WanReturnCode.Success)
                 {
@@ -192,6 +193,10 @@ namespace Wananc
                     {
                         Wananc_common.WanGetHwID(m_WanInterface, out m_HardwareID);
                         m_ReadyResult = Wananc_common.WancardIsReady(m_WanInterface);
+                        if (IsCardReady(m_ReadyResult))
+                        {
+                            m_ReadyResult = WanReturnCode.Success;
+                        }
                     }
                 }
 

@@ -86,6 +86,7 @@ namespace Wananc
                 {
                     case SimStatus.SIM_NOT_PRESENT:
                         sErrorString = StringResAccess.GetString("SimNotPresentString_Line1");
+                        sOldtext += Environment.NewLine + Environment.NewLine + sErrorString;
                         welcomeText.Text = sOldtext;
                         break;
 

@@ -163,6 +163,9 @@ namespace Ericsson.MBM
                 if (m_open)
                     return API_ALREADY_OPEN;
                 m_open = true;
+                // A SIM whose PIN is on waits for it again each time the module is opened.
+                if (m_pinEnabled && m_lockType == LockType.Ready)
+                    m_lockType = LockType.Pin;
                 return NO_ERRORS;
             }
         }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using BelnoBex;
 using DetectWanInterface;
 using VistaButtonTest;
 using Xunit;
@@ -195,6 +196,39 @@ namespace Wananc.Tests
                 }
                 finally
                 {
+                    Card();
+                }
+            });
+        }
+
+        [Fact]
+        public void EricssonModuleWhoseSimWaitsForItsPinIsAskedForItAtStart()
+        {
+            OnUiThread(() =>
+            {
+                ErGsmif2 module = new ErGsmif2();
+                try
+                {
+                    Card("WANCOM_HWID", "110");
+                    module.Initialize();
+                    module.EnableSimPin("1234");
+                    module.Release((int)enumReleaseFlags.INIT_DEVICE);
+                    string retry = null;
+                    MainForm form = null;
+                    AnswerEach<PINRequestForm>(() => form = StartMainForm(),
+                        d => { retry = Shown(d, "lblRetry"); Type(d, "txtPin", "1234"); Click(d, "buttonOK"); });
+                    using (form)
+                    {
+                        Assert.Equal("Attempts left: 3", retry);
+                        Assert.NotNull(Shown(form, "btnSignup"));
+                        form.Close();
+                    }
+                }
+                finally
+                {
+                    module.Initialize();
+                    module.DisableSimPin("1234");
+                    module.Release((int)enumReleaseFlags.INIT_DEVICE);
                     Card();
                 }
             });

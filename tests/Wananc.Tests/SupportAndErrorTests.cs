@@ -72,14 +72,16 @@ namespace Wananc.Tests
                 try
                 {
                     foreach (string[] state in new[] {
-                        new[] { "WANCOM_RADIO", "hwoff", "The wireless radio is switched off. Turn on the wireless switch of your computer.", null },
-                        new[] { "WANCOM_SIM", "absent", "No SIM card is inserted, or it is faulty.", "How to insert a SIM card" } })
+                        new[] { "WANCOM_RADIO", "hwoff", "The wireless radio is switched off. Turn on the wireless switch of your computer.", null, "Please wait..." },
+                        new[] { "WANCOM_SIM", "absent", "No SIM card is inserted, or it is faulty.", "How to insert a SIM card",
+                                 "Please wait..." + Environment.NewLine + Environment.NewLine + "No SIM card is inserted, or it is faulty." } })
                     {
                         Card(state[0], state[1]);
                         using (MainForm form = StartMainForm())
                         {
                             Assert.Equal(state[2], Shown(form, "lblMessage1"));
                             Assert.Equal(state[3], Shown(form, "lnkAction"));
+                            Assert.EndsWith(state[4], Shown(form, "welcomeText"));
                             form.Close();
                         }
                     }
