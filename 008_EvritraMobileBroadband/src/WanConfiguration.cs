@@ -209,13 +209,13 @@ namespace Evritra.MobileBroadband
                     //set carrier type directly for these hardwares
                     IsCarrierGsm = true;
                 }
-                else if (value >= DetectWanInterface.WanCarrierId.Sprint && value < DetectWanInterface.WanCarrierId.GsmUnknown)
+                else if (value < DetectWanInterface.WanCarrierId.GsmUnknown && value != DetectWanInterface.WanCarrierId.Unknown)
                 {
                     IsCarrierGsm = false;
                 }
                 else
                 {
-                    // Unknown, Unsupported and every id from GsmUnknown upward are GSM.
+                    // Unknown and every id from GsmUnknown upward are GSM.
                     IsCarrierGsm = true;
                 }
             }
