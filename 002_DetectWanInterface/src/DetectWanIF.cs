@@ -250,7 +250,7 @@ namespace DetectWanInterface
 
         [DllImport(WANCOM_DLL,
             EntryPoint = "?WcRelease@Cwancon@@QAEHH@Z")]
-        static extern int WcRelease(int iFlag, int iReuseWanCardResource);
+        static extern int WcRelease(int iFlag);
 
         [DllImport(WANCOM_DLL,
             EntryPoint = "?WcUnBlockSim@Cwancon@@QAEHPA_W0@Z")]
@@ -687,13 +687,13 @@ namespace DetectWanInterface
                     // return code wins.
                     if(m_bypassDotNetInterface)
                     {
-                        ret = (WanReturnCode)WcRelease(iFlag, iReuseWanCardResource);
+                        ret = (WanReturnCode)WcRelease(iFlag);
                         Wantracelog.LogEntry("DWIFWcRelease: Use the wancom dll to release at Win7+Ericsson combination");
                     }
                 }            
                 else
                 {
-                    ret = (WanReturnCode)WcRelease(iFlag, iReuseWanCardResource);
+                    ret = (WanReturnCode)WcRelease(iFlag);
                 }
             }
             catch (System.Exception e)
@@ -1485,12 +1485,11 @@ namespace DetectWanInterface
                                     ibmHostName,
                                     googleHostName
                                  };
-            try
+            foreach (string host in hostNames)
             {
-                foreach (string host in hostNames)
+                try
                 {
-                    // An exception from any lookup ends the whole loop, so the next host is not
-                    // tried after a failure.
+                    // A failed lookup marks the service unavailable and the next host is tried.
                     IPHostEntry heserver = Dns.GetHostEntry(host);
                     if (heserver.AddressList != null && heserver.AddressList.Length > 0)
                     {
@@ -1498,10 +1497,10 @@ namespace DetectWanInterface
                         break;
                     }
                 }
-            }
-            catch(Exception) // DNS lookup failed.
-            {
-                ret = (WanReturnCode)DetectWanIntUtils.WC_Proc_Errors.WAN_SERVICE_UNAVAILABLE;
+                catch(Exception) // DNS lookup failed.
+                {
+                    ret = (WanReturnCode)DetectWanIntUtils.WC_Proc_Errors.WAN_SERVICE_UNAVAILABLE;
+                }
             }
 
             return ret;

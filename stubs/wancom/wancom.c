@@ -366,10 +366,9 @@ int WcInitialize(int32_t bIsResume)
 }
 
 /* iFlag 0 resets the device (radio off), 1 keeps the radio on. */
-int WcRelease(int iFlag, int iReuseWanCardResource)
+int WcRelease(int iFlag)
 {
     ensure();
-    (void)iReuseWanCardResource;
     if (!card.wan.present)
         return WC_ERR_DEVICE_NOT_FOUND;
     disconnect(&card.wan);
