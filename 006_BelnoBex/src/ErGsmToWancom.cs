@@ -290,7 +290,7 @@ namespace BelnoBex
 				case F3507gAPI.ConnectionState.Connect:         wc_connectState = WC_ConnectionState.WC_CONNECTING; break;
 				case F3507gAPI.ConnectionState.Suspended:       wc_connectState = WC_ConnectionState.WC_STATE_UNKNOWN; break;
 				case F3507gAPI.ConnectionState.Connecting:      wc_connectState = WC_ConnectionState.WC_STATE_UNKNOWN; break;
-				case F3507gAPI.ConnectionState.Disconnect:      wc_connectState = WC_ConnectionState.WC_CONNECTING; break;
+				case F3507gAPI.ConnectionState.Disconnect:      wc_connectState = WC_ConnectionState.WC_DISCONNECTING; break;
 
 			}
 
