@@ -294,7 +294,7 @@ namespace BelnoBex
                 case Ericsson.MBM.ConnectionState.Connect:        wc_connectState = WC_ConnectionState.WC_CONNECTING; break;
                 case Ericsson.MBM.ConnectionState.Suspended:      wc_connectState = WC_ConnectionState.WC_STATE_UNKNOWN; break;
                 case Ericsson.MBM.ConnectionState.Connecting:     wc_connectState = WC_ConnectionState.WC_STATE_UNKNOWN; break;
-                case Ericsson.MBM.ConnectionState.Disconnect:     wc_connectState = WC_ConnectionState.WC_CONNECTING; break;
+                case Ericsson.MBM.ConnectionState.Disconnect:     wc_connectState = WC_ConnectionState.WC_DISCONNECTING; break;
             }
 
             return wc_connectState;
