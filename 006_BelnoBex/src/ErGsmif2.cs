@@ -692,9 +692,10 @@ namespace BelnoBex
 
                 EricssonLogger.WriteLogMessage(_GetMethodName(), "Going to open the API");
                 int iRet = m_BelnoBexCard.Open();
+                int iInfoErr = 0;
 
-                m_BelnoBexCard.GetFirmwareVersion(ref iRet);
-                m_BelnoBexCard.GetErrorMessage(iRet, ref iRet);
+                m_BelnoBexCard.GetFirmwareVersion(ref iInfoErr);
+                m_BelnoBexCard.GetErrorMessage(iRet, ref iInfoErr);
 
                 _WriteLogEricssonResult(_GetMethodName(), "Open[1]", iRet);
                 // COMPANY_NOT_ALLOWED is accepted as a successful open alongside NO_ERRORS.
