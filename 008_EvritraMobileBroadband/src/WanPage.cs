@@ -9,6 +9,7 @@ using System.Windows.Media.Imaging;
 using Evritra.MobileBroadband.Strings;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using System.Runtime.InteropServices;
 
 namespace Evritra.MobileBroadband
 {
@@ -243,15 +244,18 @@ namespace Evritra.MobileBroadband
             {
                 if (parent != null)
                 {
-                    // The shared control is detached from this parent before being added again, so
+                    // The shared control is detached from its current parent before being added again, so
                     // a repeated call does not add it twice. It is created with the first parent
                     // and spacing, and later calls keep that spacing.
                     if (_ErrorControl != null)
                     {
-                        // Only this parent is checked; if the control still belongs to another
-                        // panel, the Add below throws because a WPF element can have one logical
-                        // parent, and the catch logs it.
-                        parent.Children.Remove(_ErrorControl);
+                        // A WPF element can have one logical parent, so the control is removed
+                        // from whichever panel currently holds it.
+                        Panel currentParent = _ErrorControl.Parent as Panel;
+                        if (currentParent != null)
+                        {
+                            currentParent.Children.Remove(_ErrorControl);
+                        }
                     }
                     else
                     {
@@ -666,6 +670,10 @@ namespace Evritra.MobileBroadband
             return returnCode;
         }
 
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         /// <summary>
         /// Convert Bitmap to BitmapSource.
         /// </summary>
@@ -679,12 +687,20 @@ namespace Evritra.MobileBroadband
                 if (image != null)
                 {
                     // Passing a zero palette, an empty rect and default size options converts the
-                    // whole bitmap at its own size. The GDI handle from GetHbitmap is not released
-                    // here.
-                    bitmap = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(image.GetHbitmap(),
+                    // whole bitmap at its own size. The GDI handle from GetHbitmap is released
+                    // after the conversion.
+                    IntPtr hBitmap = image.GetHbitmap();
+                    try
+                    {
+                        bitmap = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap,
                                                                 System.IntPtr.Zero,
                                                                 System.Windows.Int32Rect.Empty,
                                                                 System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                    }
+                    finally
+                    {
+                        DeleteObject(hBitmap);
+                    }
                 }
                 else
                 {
