@@ -512,10 +512,9 @@ namespace Evritra.MobileBroadband
                     if (null != version)
                     {
                         string s_version = (string)version;
-                        // Parses with the current thread culture. For example, "5.1" becomes 5.1
-                        // where '.' is the decimal separator, but is read differently where ',' is
-                        // the decimal separator.
-                        ret = System.Convert.ToDouble(s_version);
+                        // Parses with the invariant culture, so "5.1" becomes 5.1 whatever the
+                        // current thread's decimal separator is.
+                        ret = System.Convert.ToDouble(s_version, System.Globalization.CultureInfo.InvariantCulture);
                     }
                 }
                 else
