@@ -163,7 +163,7 @@ namespace Evritra.MobileBroadband
                 // use the source image path from the carrier content
                 if (WanPage.SetImageSource(CarrierImage, WanConfiguration.CarrierContent.LogoImageOnWhite))
                 {
-                    CarrierImage.Visibility = Visibility.Hidden;
+                    CarrierImage.Visibility = Visibility.Visible;
                     rtnValue = true;
                 }
                 else
