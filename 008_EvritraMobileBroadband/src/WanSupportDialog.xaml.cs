@@ -272,8 +272,8 @@ namespace Evritra.MobileBroadband
                 this.SetPinLink.Visibility = Visibility.Visible;
 
                 // Visible links per state: READY shows change, disable and enable. BLOCKED and
-                // LOCKED show only the unlock link with its text swapped. PIN_DISABLE and
-                // PIN_ENABLE show only enable. PIN_VERIFIED shows change and disable. ERROR,
+                // LOCKED show only the unlock link with its text swapped. PIN_DISABLE shows only
+                // enable. PIN_ENABLE and PIN_VERIFIED show change and disable. ERROR,
                 // NOT_INSERTED and UNKNOWN show none.
                 switch (WanConfiguration.WanSimStatus)
                 {
@@ -373,12 +373,11 @@ namespace Evritra.MobileBroadband
                         }
                         break;
                     case DetectWanInterface.SimStatus.SIM_STATUS_PIN_ENABLE:
-                        // Shows the same string and layout as PIN_DISABLE, leaving only the enable
-                        // link visible.
-                        this.SimCardStatus.Content = StringResAccess.GetString("IDS_PIN_NOT_ENABLED");
+                        // Shows the same string and layout as PIN_VERIFIED, leaving the change
+                        // and disable links visible.
+                        this.SimCardStatus.Content = StringResAccess.GetString("IDS_UNLOCKED");
                         this.SimUnlockLink.Visibility = Visibility.Hidden;
-                        this.ChangePinLink.Visibility = Visibility.Hidden;
-                        this.RemovePinLink.Visibility = Visibility.Hidden;
+                        this.SetPinLink.Visibility = Visibility.Hidden;
 
                         // Remove any error about the pin being too short, etc.
                         if (this.Owner != null)
