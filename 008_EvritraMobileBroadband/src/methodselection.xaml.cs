@@ -128,9 +128,10 @@ namespace Evritra.MobileBroadband
                 if (WanConfiguration.InternetState == true)
                 {
                     // Once internet is back, all method warnings are removed and their buttons
-                    // re-enabled; while it is still missing this counts as success and the
-                    // warnings stay.
-                    if (ClearErrors() == true)
+                    // re-enabled, then the over-the-air warning is shown again if its target is
+                    // still missing; while internet is still missing this counts as success and
+                    // the warnings stay.
+                    if ((ClearErrors() == true) && (CheckForOtaApplicationPresent() == true))
                     {
                         bOK = true;
                     }
