@@ -88,6 +88,7 @@ namespace Wananc
         private USERCONTROLS m_ControlConfig = USERCONTROLS.SHOW_BUTTON;
         private System.Drawing.Size m_lblMessage1OriginalSize;
         private WanReturnCode m_retCode;
+        private System.EventHandler m_ActionHandler;
         
         #endregion
         private ERRORTABLE[] m_ErrorTable = null;
@@ -353,6 +354,12 @@ namespace Wananc
 
                     lblMessage1.Visible = true;
 
+                    // detach the handler attached for the previously displayed error
+                    lnkAction.Click -= m_ActionHandler;
+                    btnOK.Click -= m_ActionHandler;
+                    btnCancel.Click -= m_ActionHandler;
+                    m_ActionHandler = new System.EventHandler(m_ErrorTable[temp].linkPressedCallback.Invoke);
+
                     // get our icon to display
                     Icon ico = new Icon(m_ErrorTable[temp].icon, 32,32);
                     // The 32x32 size is requested so the picture box, also 32x32, gets an image at
@@ -388,8 +395,8 @@ namespace Wananc
                         // design sizes 377 and 51: x = 188 - 25 = 163, y = 30 + 82 = 112.
                         lnkAction.Location = new Point((this.Size.Width / 2) - (lnkAction.Size.Width / 2),
                             lblMessage1.Location.Y+lblMessage1.Size.Height);                        
-                        // The handler is attached with +=, so every call adds another handler to
-                        // the same control. Nothing shown removes handlers.
+                        // The handler is attached with +=; the one attached by the previous call
+                        // is removed above.
                         lnkAction.Click += new System.EventHandler(m_ErrorTable[temp].linkPressedCallback.Invoke);  
                     }
                     else
@@ -561,9 +568,12 @@ namespace Wananc
                 // the parent, stops the timer and hides the panel.
                 if (nRet != WanReturnCode.WC_RETRY)
                 {
-                    ((MainForm)this.m_Parent).ReadyResult = nRet;
                     m_ConnectionStatusTimer.Dispose();
-                    this.Visible = false;
+                    this.BeginInvoke((MethodInvoker)delegate
+                    {
+                        ((MainForm)this.m_Parent).ReadyResult = nRet;
+                        this.Visible = false;
+                    });
                 }
             }
             catch (Exception ex)
