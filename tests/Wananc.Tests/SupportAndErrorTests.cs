@@ -130,7 +130,7 @@ namespace Wananc.Tests
         }
 
         [Fact]
-        public void DebugLogInTheRegistryWritesTheTraceLogOnTheDesktop()
+        public void DebugLogInTheRegistryWritesTheTraceLogOnTheDesktopWhereAStartWithoutSignupOpensTheConnectTab()
         {
             string desktop = Path.Combine(Path.GetTempPath(), "desktop-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(desktop);
@@ -150,7 +150,10 @@ namespace Wananc.Tests
                     string log = Path.Combine(desktop, "wanancui.log");
                     using (Process p = Process.Start(start))
                     {
-                        Func<bool> written = () => File.Exists(log) && File.ReadAllText(log).Contains("MainForm Constructor Exited");
+                        // Without /signup, the activated card's window opens on the Connect tab, whose
+                        // panel loads when shown.
+                        Func<bool> written = () => File.Exists(log) && File.ReadAllText(log).Contains("MainForm Constructor Exited") &&
+                                                   File.ReadAllText(log).Contains("panelConnect_Load: Entered");
                         DateTime end = DateTime.Now.AddSeconds(10);
                         while (!written() && !p.HasExited && DateTime.Now < end) System.Threading.Thread.Sleep(100);
                         if (!p.HasExited) p.Kill();

@@ -70,9 +70,9 @@ namespace Wananc.Tests
             return condition();
         }
 
-        /// <summary>Makes MainForm as Program.Main makes it, shows it and waits for its device
-        /// start-up (setup, if given, runs before it is shown, as Program.Main's command line does).
-        /// Call on the UI thread; close the form when done.</summary>
+        /// <summary>Makes MainForm as Program.Main makes it for `wananc.exe /signup`, shows it and
+        /// waits for its device start-up (setup, if given, runs before it is shown, as Program.Main's
+        /// command line does). Call on the UI thread; close the form when done.</summary>
         public static MainForm StartMainForm(Action<MainForm> setup = null)
         {
             // The program's folder, where wanancsp.dat and wanancimgres.dll are (the test runner's
