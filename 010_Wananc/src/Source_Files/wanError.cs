@@ -81,6 +81,7 @@ namespace Wananc.Source_Files
             // readable.
             Color systemColor = (SystemInformation.HighContrast == true) ? SystemColors.WindowText : Color.Red;
             m_Message.ForeColor = systemColor;
+            m_Message.BackColor = (SystemInformation.HighContrast == true) ? SystemColors.Window : Color.White;
         }
 
         private void wanError_SystemColorsChanged(object sender, EventArgs e)
