@@ -689,6 +689,7 @@ namespace Wananc
 
                 if (true == m_MainForm.SysInitializationCompleted)
                 {
+                    m_bAllowUserToConnect = true;
                     // check for error condition, only display once
                     if (m_deviceState == DetectWanInterface.WanReturnCode.WWAN_DEVICE_STATUS_RADIO_OFF)
                     {
@@ -788,8 +789,8 @@ namespace Wananc
                                     lblConnectedStatus.Text = m_strDisconnected;
                                     lblConnectedStatus.ForeColor = Wananc_common.GetColor_Red();
                                     // The button follows m_bAllowUserToConnect rather than being
-                                    // forced on. Once the not-initialized branch below has cleared
-                                    // it, an IDLE refresh keeps the button disabled.
+                                    // forced on. The not-initialized branch below clears it, and
+                                    // it is set again once initialization completes.
                                     btnConDiscon.ButtonEnabled = m_bAllowUserToConnect;
                                     btnConDiscon.ButtonText = m_strConnect;
                                     panelConnect_DisplayConnectionInfo(false);
@@ -812,8 +813,8 @@ namespace Wananc
                 else
                 {
                     // Until system initialization completes, the panel always shows disconnected
-                    // and blocks connecting. Clearing m_bAllowUserToConnect also carries over into
-                    // later IDLE refreshes.
+                    // and blocks connecting. m_bAllowUserToConnect stays cleared until a refresh
+                    // after initialization completes.
                     m_bAllowUserToConnect = false;
                     lblConnectedStatus.Text = m_strDisconnected;
                     btnConDiscon.ButtonEnabled = m_bAllowUserToConnect;

@@ -115,15 +115,23 @@ namespace Wananc.Tests
                     using (MainForm form = StartMainForm())
                     {
                         Assert.Equal("The mobile broadband card is starting. Please wait...", Shown(form, "lblMessage1"));
+                        // The Connect tab, opened while the card starts, refreshes during the slow
+                        // start-up that follows and can connect once it has ended.
+                        Find<TabControl>(form, "tabMain").SelectedIndex = 1;
+                        Pump(() => false, 1);
+                        Find<TabControl>(form, "tabMain").SelectedIndex = 0;
+                        Registry.CurrentUser.CreateSubKey(Testanc).SetValue("InitializeDelay", 2500);
                         Registry.CurrentUser.CreateSubKey(Testanc).DeleteValue("ReadyState");
-                        Assert.True(Pump(() => (Shown(form, "lblWelcome") ?? "").Contains("Mobile broadband from Bluebird Mobile"), 8));
+                        Assert.True(Pump(() => (Shown(form, "lblWelcome") ?? "").Contains("Mobile broadband from Bluebird Mobile"), 12));
                         Assert.Null(Shown(form, "lblMessage1"));
+                        Assert.True(Pump(() => Find<VistaButtonTest.VistaButton>(form, "btnConDiscon").ButtonEnabled, 3));
                         form.Close();
                     }
                 }
                 finally
                 {
                     Registry.CurrentUser.CreateSubKey(Testanc).DeleteValue("ReadyState", false);
+                    Registry.CurrentUser.CreateSubKey(Testanc).DeleteValue("InitializeDelay", false);
                     DetectWanIF.REG_SetDoNotDisplay3rdPartyCMErrors(false);
                 }
             });
