@@ -486,9 +486,9 @@ namespace Wananc
 						// afterwards.
 						this.wanComboRegion.SelectItemFromTag(m_EvritraProvider.Country);
 						processChangedCarrier(tempDisplayedCarrier, m_EvritraProvider);
+						m_selectedCarrier.CarrierName = m_EvritraProvider.CarrierName;
 					}
 
-					m_selectedCarrier.CarrierName = m_EvritraProvider.CarrierName;
 
 					this.wanComboProviders.Visible = false;
 					this.wanComboRegion.Visible = false;
@@ -823,7 +823,7 @@ namespace Wananc
 				{
 					Wantracelog.LogEntry("   Using Default strings for signup page (UnknownCarrierMessageString)");
 					str = Environment.NewLine + Environment.NewLine + StringResAccess.GetString("UnknownCarrierMessageString");
-					lblWelcome.Text = "";
+					lblWelcome.Text = str;
 
 				}
 				else if ((Convert.ToInt16(m_DisplayedCarrier) > 99) &&
@@ -1121,13 +1121,13 @@ namespace Wananc
 					else
 					{
 
-						DisplayCarrierData(bInitCompleted);
 						wanError1.Visible = false;
 						lblWelcome.Visible = true;
 						if ((m_DisplayedCarrier != CARRIER_ID.CARRIER_OTHER) && (wanComboProviders.ItemIndex !=0))
 						{
 							btnSignup.ButtonEnabled = true;
 						}
+						DisplayCarrierData(bInitCompleted);
 					}
 				}
 			}
@@ -1269,9 +1269,11 @@ namespace Wananc
 					if ((m_HardwareID == WanHardwareId.HWID_GOBI_CORAL) ||
 						(m_HardwareID == WanHardwareId.HWID_GOBI_CORAL_QRD))
 					{
-						DownloadFirmwareToGobiCard();
-						bDownloadedFirmware = true;
-						bReturn = true;
+						if (DownloadFirmwareToGobiCard() == WanReturnCode.RETURN_SUCCESS)
+						{
+							bDownloadedFirmware = true;
+							bReturn = true;
+						}
 						bInitializeSystem = true;
 					}
 				}
