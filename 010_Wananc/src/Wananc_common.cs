@@ -978,9 +978,9 @@ namespace Wananc
 
                 if (RegistryAccess.REG_IsACInstalled(out ACpath, out ACversion))
                 {
-                    // The version string is parsed with the current culture's number format.
-                    // Anything from 5.6 upward runs the helper.
-                    double canVersion = Convert.ToDouble(ACversion);
+                    // The version string is parsed with the invariant number format, whatever
+                    // the user's locale. Anything from 5.6 upward runs the helper.
+                    double canVersion = Convert.ToDouble(ACversion, CultureInfo.InvariantCulture);
                     if (canVersion >= 5.6)
                     {
                         Wantracelog.LogEntry("     Calling QcTray.exe " + arguments);
