@@ -1863,7 +1863,6 @@ namespace DetectWanInterface
 
             try
             {
-                #region step 2
                 bMoreNetworks = true;
                 while (bMoreNetworks)
                 {
@@ -1874,7 +1873,6 @@ namespace DetectWanInterface
                         out iCallerID, out bMoreNetworks);
                     list_WC_WIMAX_API_NSP_INFO.Add(nspInfo);
                 }
-                #endregion
             }
             catch (System.Exception e)
             {

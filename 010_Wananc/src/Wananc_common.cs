@@ -697,7 +697,7 @@ namespace Wananc
                 WanInterface.DWIFWcGetSIMInfo(out CarrierSimInfo);
 
                 Wantracelog.LogEntry("   DEBUG: MccMnc = " + CarrierSimInfo.ToString());
-                    // Fix for issue 217: if SIM is not in, we might get a 0 or -1 (bad data)
+                    // If SIM is not in, we might get a 0 or -1 (bad data)
                     if (CarrierSimInfo <= 0) 
                     {
                         carrierID = CARRIER_ID.WAN_CARRIER_UNKNOWN;
@@ -1379,7 +1379,7 @@ namespace Wananc
         {
             WanReturnCode ret = (WanReturnCode)0;
 
-            // fixing GA-4 defect fix 003762 - only return failure when we get a specific test value or get a failure back from the DLL
+            // Only return failure when we get a specific test value or get a failure back from the DLL
             string regoverrideStr = DetectWanInterface.DetectWanIF.REGTEST_GetSimPin();
             // An empty override string means the device verifies the PIN. Otherwise the PIN is
             // checked only against the override and the device is not touched.
@@ -1408,7 +1408,7 @@ namespace Wananc
         {
             WanReturnCode ret = 0;
 
-            // fixing GA-4 defect fix 003762 - only return failure when we get a specific test value or get a failure back from the DLL
+            // Only return failure when we get a specific test value or get a failure back from the DLL
             string regoverrideStr = "";
             regoverrideStr = DetectWanInterface.DetectWanIF.REGTEST_GetSimPuk();
 
@@ -1437,7 +1437,7 @@ namespace Wananc
         {
             WanReturnCode ret = 0;
 
-            // fixing GA-4 defect fix 003762 - only return failure when we get a specific test value or get a failure back from the DLL
+            // Only return failure when we get a specific test value or get a failure back from the DLL
             string regoverrideStr = DetectWanInterface.DetectWanIF.REGTEST_GetSimPin();
             if (regoverrideStr.Length < 1)
             {
@@ -1463,7 +1463,7 @@ namespace Wananc
         {
             WanReturnCode ret = 0;
 
-            // fixing GA-4 defect fix 003762 - only return failure when we get a specific test value or get a failure back from the DLL
+            // Only return failure when we get a specific test value or get a failure back from the DLL
             string regoverrideStr = DetectWanInterface.DetectWanIF.REGTEST_GetSimPin();
             if (regoverrideStr.Length < 1)
             {
@@ -1489,7 +1489,7 @@ namespace Wananc
         {
             WanReturnCode ret = 0;
 
-            // fixing GA-4 defect fix 003762 - only return failure when we get a specific test value or get a failure back from the DLL
+            // Only return failure when we get a specific test value or get a failure back from the DLL
             string regoverrideStr = "";
             regoverrideStr = DetectWanInterface.DetectWanIF.REGTEST_GetSimPin();
             if (regoverrideStr.Length < 1)

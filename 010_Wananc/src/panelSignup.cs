@@ -209,7 +209,7 @@ namespace Wananc
             Wantracelog.LogEntry(LogTitle + "Entered");
             try
             {
-                // CQI2- fill this page if INIT is complete.  This will not happen until signup invoked.
+                // Fill this page if INIT is complete.  This will not happen until signup invoked.
                 btnSignup.ButtonEnabled = bInitCompleted;
                
                 // we might not need to update the TandC stuff more than once, but we will for now, since we don't know how things
