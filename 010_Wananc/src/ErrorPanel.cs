@@ -397,7 +397,7 @@ namespace Wananc
                             lblMessage1.Location.Y+lblMessage1.Size.Height);                        
                         // The handler is attached with +=; the one attached by the previous call
                         // is removed above.
-                        lnkAction.Click += new System.EventHandler(m_ErrorTable[temp].linkPressedCallback.Invoke);  
+                        lnkAction.Click += m_ActionHandler;  
                     }
                     else
                     {
@@ -415,8 +415,8 @@ namespace Wananc
                         btnCancel.Visible = true;
                         // Both buttons call the same callback, so only the sender tells them
                         // apart. Their Tag values are "OK" and "CANCEL".
-                        btnOK.Click += new System.EventHandler(m_ErrorTable[temp].linkPressedCallback.Invoke);
-                        btnCancel.Click += new System.EventHandler(m_ErrorTable[temp].linkPressedCallback.Invoke);
+                        btnOK.Click += m_ActionHandler;
+                        btnCancel.Click += m_ActionHandler;
                     }
                     else
                     {
@@ -431,7 +431,7 @@ namespace Wananc
                         btnOK.Text = StringResAccess.GetString(m_ErrorTable[temp].strOKButton);
                         btnOK.Visible = true;
                         btnCancel.Visible = false;
-                        btnOK.Click += new System.EventHandler(m_ErrorTable[temp].linkPressedCallback.Invoke);    
+                        btnOK.Click += m_ActionHandler;    
                         // Centres the single button horizontally. With 377 and 75: x = 188 - 37 =
                         // 151, and the design y is kept.
                         btnOK.Location = new Point((this.Size.Width / 2) - (btnOK.Size.Width / 2), btnOK.Location.Y);
