@@ -188,9 +188,6 @@ namespace Wananc
 				}
             }
             Wantracelog.LogEntry("MAIN - after is installed?");
-            // This runs after the switch parsing, so the form starts in signup mode only
-            // when the command line asked for it.
-            m_main_form.SignupOnly = (strCommancArgs.ToUpper() == "/signup".ToUpper());
             Application.Run(m_main_form);
             Wantracelog.CloseTraceLog();
 		}		
