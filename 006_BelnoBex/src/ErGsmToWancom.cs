@@ -277,7 +277,7 @@ namespace BelnoBex
 		{
 			WC_ConnectionState wc_connectState = WC_ConnectionState.WC_STATE_UNKNOWN;
 
-			// The connect phases collapse into WC_CONNECTING. Suspended, Connecting and any
+			// Connecting and the connect phases collapse into WC_CONNECTING. Suspended and any
 			// unlisted value keep WC_STATE_UNKNOWN.
 			switch (state)
 			{
@@ -289,7 +289,7 @@ namespace BelnoBex
 				case F3507gAPI.ConnectionState.ConnectIp:       wc_connectState = WC_ConnectionState.WC_CONNECTING; break;
 				case F3507gAPI.ConnectionState.Connect:         wc_connectState = WC_ConnectionState.WC_CONNECTING; break;
 				case F3507gAPI.ConnectionState.Suspended:       wc_connectState = WC_ConnectionState.WC_STATE_UNKNOWN; break;
-				case F3507gAPI.ConnectionState.Connecting:      wc_connectState = WC_ConnectionState.WC_STATE_UNKNOWN; break;
+				case F3507gAPI.ConnectionState.Connecting:      wc_connectState = WC_ConnectionState.WC_CONNECTING; break;
 				case F3507gAPI.ConnectionState.Disconnect:      wc_connectState = WC_ConnectionState.WC_DISCONNECTING; break;
 
 			}

@@ -281,8 +281,8 @@ namespace BelnoBex
         {
             WC_ConnectionState wc_connectState = WC_ConnectionState.WC_STATE_UNKNOWN;
 
-            // Attach, Auth, Ip and Connect phases all collapse into WC_CONNECTING. Suspended,
-            // Connecting and any unlisted value give WC_STATE_UNKNOWN.
+            // Connecting and the Attach, Auth, Ip and Connect phases all collapse into
+            // WC_CONNECTING. Suspended and any unlisted value give WC_STATE_UNKNOWN.
             switch (state)
             {
                 case Ericsson.MBM.ConnectionState.Disconnecting:  wc_connectState = WC_ConnectionState.WC_DISCONNECTING; break;
@@ -293,7 +293,7 @@ namespace BelnoBex
                 case Ericsson.MBM.ConnectionState.ConnectIp:      wc_connectState = WC_ConnectionState.WC_CONNECTING; break;
                 case Ericsson.MBM.ConnectionState.Connect:        wc_connectState = WC_ConnectionState.WC_CONNECTING; break;
                 case Ericsson.MBM.ConnectionState.Suspended:      wc_connectState = WC_ConnectionState.WC_STATE_UNKNOWN; break;
-                case Ericsson.MBM.ConnectionState.Connecting:     wc_connectState = WC_ConnectionState.WC_STATE_UNKNOWN; break;
+                case Ericsson.MBM.ConnectionState.Connecting:     wc_connectState = WC_ConnectionState.WC_CONNECTING; break;
                 case Ericsson.MBM.ConnectionState.Disconnect:     wc_connectState = WC_ConnectionState.WC_DISCONNECTING; break;
             }
 

@@ -60,5 +60,12 @@ namespace Wananc.Tests
                 module.Release((int)enumReleaseFlags.INIT_DEVICE);
             }
         }
+
+        [Fact]
+        public void EricssonModuleThatIsConnectingIsShownAsConnecting()
+        {
+            Assert.Equal(WC_ConnectionState.WC_CONNECTING,
+                new ErGsmToWancom2().ErGsmToWancom_ConnectState(Ericsson.MBM.ConnectionState.Connecting));
+        }
     }
 }
