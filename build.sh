@@ -41,10 +41,16 @@ adapter="$(awk '$2 == "00000000" { print $1; exit }' /proc/net/route 2>/dev/null
 if [ "${1:-}" = "test" ]; then
   dotnet build tests/Wananc.Tests/Wananc.Tests.csproj -nologo -v q -clp:ErrorsOnly
   runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
-  status=0
   display=""
   [ -n "${DISPLAY:-}" ] || display="xvfb-run -a"
-  (cd bin && $display mono "$runner" Wananc.Tests.dll -noshadow -parallel none -xml ../obj/test-results.xml) || status=$?
+  # Mono's libgdiplus can now and then crash while freeing fonts as the runner ends, and its crash
+  # reporter then hangs before any result is written: such a run is ended and made once more.
+  for try in 1 2; do
+    rm -f obj/test-results.xml
+    status=0
+    (cd bin && timeout -s KILL 900 $display mono "$runner" Wananc.Tests.dll -noshadow -parallel none -xml ../obj/test-results.xml) || status=$?
+    [ -f obj/test-results.xml ] && break
+  done
   python3 - <<'PY'
 import xml.etree.ElementTree as ET
 a = ET.parse("obj/test-results.xml").getroot().find("assembly")
